@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Behaviours.Trigger
+{
+    public class HideTriggerAction : BaseTriggerAction
+    {
+        public override void Trigger(GameObject objectToTrigger, float value)
+        {
+            base.Trigger(objectToTrigger, value);
+            objectToTrigger.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Behaviours.Trigger
+{
+    public class ShowTriggerAction : BaseTriggerAction
+    {
+        public override void Trigger(GameObject objectToTrigger, float value)
+        {
+            base.Trigger(objectToTrigger, value);
+            objectToTrigger.SetActive(true);
+        }
+    }
+}

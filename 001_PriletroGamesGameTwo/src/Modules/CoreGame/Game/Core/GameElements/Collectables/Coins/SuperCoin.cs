@@ -1,0 +1,7 @@
+namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Collectables.Coins {
+	public class SuperCoin : AbstractCoin {
+		protected override GameElementTypes CoinType {
+			get { return GameElementTypes.SuperCoin; }
+		}
+	}
+}

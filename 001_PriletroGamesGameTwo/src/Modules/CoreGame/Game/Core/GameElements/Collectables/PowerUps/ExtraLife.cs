@@ -1,0 +1,14 @@
+using Priletro.Games.GameTwo.Shared;
+using Priletro.Games.GameTwo.Shared.Notifications;
+
+namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Collectables.PowerUps {
+	public class ExtraLife : BaseCollectable {
+		protected override void Collected() {
+			Notify( new DelegateNotification( note: NoteTypes.ExtraLiveCollected, sender: this, data: (int) (float) GameElementFactory.Instance.GetElementData( Type ).Value ) );
+		}
+
+		public override GameElementTypes Type {
+			get { return GameElementTypes.ExtraLife; }
+		}
+	}
+}

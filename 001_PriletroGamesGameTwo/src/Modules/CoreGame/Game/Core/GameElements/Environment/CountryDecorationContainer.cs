@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Environment {
+	public class CountryDecorationContainer : MonoBehaviour {
+		public CountryDecoration[] CountryDecorations;
+	}
+}

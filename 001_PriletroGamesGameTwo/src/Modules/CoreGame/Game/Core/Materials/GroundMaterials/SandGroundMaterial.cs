@@ -1,0 +1,6 @@
+namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Materials.GroundMaterials
+{
+    class SandGroundMaterial : GroundMaterial
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Input.Visual
+{
+	internal class SpriteSwypeTrail
+	{
+		public SpriteSwypeTrail ()
+		{
+		}
+	}
+}

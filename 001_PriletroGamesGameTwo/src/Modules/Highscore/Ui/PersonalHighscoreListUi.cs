@@ -1,0 +1,6 @@
+namespace Priletro.Games.GameTwo.Modules.Highscore.Ui
+{
+    public class PersonalHighscoreListUi : BaseHighscoreListUi<PersonalHighscoreListItemUi>
+    {
+    }
+}

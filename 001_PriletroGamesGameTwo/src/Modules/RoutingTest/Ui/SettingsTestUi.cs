@@ -1,0 +1,31 @@
+namespace Priletro.Games.GameTwo.Modules.RoutingTest.Ui
+{
+    using Tordedex.Oase.Reflections;
+    using Priletro.Games.GameTwo.Shared;
+    using Priletro.Games.GameTwo.Shared.Ui;
+    
+    /// <summary>
+    /// SettingsTestUi.
+    /// </summary>
+    public class SettingsTestUi : WindowUi
+    {
+        #region Constructors
+
+        public SettingsTestUi()
+            : base()
+        {
+        }
+
+        public override void Initialize(MainContext context)
+        {
+            if (this.IsInitialized)
+            {
+                return;
+            }
+
+            base.Initialize(context);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+using System.Xml.Serialization;
+
+using Tordedex.Oase.Data;
+
+namespace Priletro.Games.GameTwo.Shared.Base
+{
+    public abstract class BaseTransferObject : AbstractTransferObject
+    {
+
+        protected BaseTransferObject()
+        {
+        }
+        
+    }
+
+}

@@ -1,0 +1,85 @@
+/*
+ * Handles the RefreshLoginTokenCommand note in the Main context. It asks the backend for a login
+ * refresh only when an access token exists and WillExpireSoon is true. The command registers
+ * itself as that request's state listener, so the inherited Succeeded and Failed handlers log the
+ * result and call OnExecuted again. Whenever the proxy and token model exist, it calls OnExecuted
+ * right away, whether or not a request was sent.
+ */
+using UnityEngine;
+using System;
+using Priletro.Games.GameTwo.Shared.Services;
+using Tordedex.Oase.Notifications;
+using Priletro.Games.GameTwo.Screens;
+using Priletro.Games.GameTwo.Shared.Base;
+using Tordedex.Oase.Commands;
+using Tordedex.Oase.Core;
+using Tordedex.Oase.Reflections;
+using Priletro.Games.GameTwo.Shared.Responses;
+using Priletro.Games.GameTwo.Shared.Events;
+using Tordedex.Library.Web;
+using Priletro.Games.GameTwo.Shared.Applications;
+using Priletro.Games.GameTwo.Shared.Data;
+using Priletro.GameTwo.SampleClassLibrary;
+using Priletro.Games.GameTwo.Shared.Proxies;
+using Priletro.Games.GameTwo.Shared.Commands;
+
+namespace Priletro.Games.GameTwo.Shared.Commands
+{
+	/// <summary>
+	/// Refreshes the login token when it will expire soon
+	/// </summary>
+	[CommandInterest(NoteTypes.RefreshLoginTokenCommand, MainContextIdentifier.Main)]
+	public class RefreshLoginTokenCommand : AbstractServiceRequestCommand
+	{
+		/// <summary>
+		/// Looked up through the context on every read, so Execute queries it several times.
+		/// </summary>
+		private BackendProxy BackendProxy
+		{
+			get {
+				return Context.GetProxy<BackendProxy>();
+			}
+		}
+		
+		public RefreshLoginTokenCommand(MainContext context) : base(context)
+		{
+			
+		}
+		
+		public RefreshLoginTokenCommand(MainContext context, String name) : base(context, name)
+		{
+			
+		}
+
+		override public ICommand<MainContext, MainContextIdentifier, BaseComponent> Initialize(Object initSettings)
+		{
+			if (ValidateIsInitialized(initSettings)) return this;
+
+			base.Initialize(initSettings);
+
+			Debug.Log("RefreshLoginTokenCommand.Initialize()");
+			
+			return this;
+		}
+
+		override public void Execute(INotification executionData)
+		{
+			if (ValidateIsExecuting(executionData)) return;
+			
+			Debug.Log("RefreshLoginTokenCommand.Execute()");
+
+			// With no proxy or no token model, Execute returns before OnExecuted, so the command
+			// is not marked finished.
+			if (BackendProxy == null) return;
+			if (BackendProxy.OAuthTokenDataModel == null) return;
+			
+			if (!String.IsNullOrEmpty(BackendProxy.OAuthTokenDataModel.AccessToken) &&
+			    BackendProxy.OAuthTokenDataModel.WillExpireSoon)
+			{
+				BackendProxy.LoginRefresh().AddRequestStateListener(this);
+			}
+			
+			OnExecuted();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Tordedex.Oase.Core
+{
+    public interface IOaseObject
+    {
+        Guid Guid { get; }
+        string Name { get; }
+    }
+}

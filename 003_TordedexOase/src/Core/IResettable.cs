@@ -1,0 +1,7 @@
+namespace Tordedex.Oase.Core
+{
+    public interface IResettable
+    {
+        void Reset();
+    }
+}

@@ -1,0 +1,9 @@
+using Tordedex.Library.Data;
+
+namespace Tordedex.Oase.Data
+{
+    public interface ITransferObject : INotifyPropertyChanged
+    {
+        ITransferObject Clone();
+    }
+}

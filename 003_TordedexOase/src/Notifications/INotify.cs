@@ -1,0 +1,7 @@
+namespace Tordedex.Oase.Notifications
+{
+    public interface INotify
+    {
+        void Notify(INotification note);
+    }
+}
