@@ -18,7 +18,7 @@ namespace Tordedex.Library.Utils
 		private DateTimeOffset _startTime;
 		private DateTimeOffset _pauseTime;
 		
-		private Timer _timer;
+		private System.Threading.Timer _timer;
 		
 		private bool _pause;
 		private TimeSpan _pauseDuration;
@@ -60,7 +60,7 @@ namespace Tordedex.Library.Utils
 			
 			// already initialized
 			if (_timer != null) return;
-			_timer = new Timer((state) => {
+			_timer = new System.Threading.Timer((state) => {
 			                   	if (!_pause) _tick(Time);
 			                   }, this, 0, 1);
 		}

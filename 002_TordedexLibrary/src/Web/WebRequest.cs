@@ -120,7 +120,7 @@ namespace Tordedex.Library.Web
 		
 		public virtual void Abort()
 		{
-			if (Logging) Log.Logger.Warn("Tordedex.Library.Web.WebRequest.Abort() Dismissing WebRequest.");
+			if (Logging) Log.Logger.Warning("Tordedex.Library.Web.WebRequest.Abort() Dismissing WebRequest.");
 			
 			_inProgress = false;
 			
@@ -324,9 +324,8 @@ namespace Tordedex.Library.Web
 				wRequest.Response.StatusType = WebResponseStatusType.HttpStatus;
 				wRequest.Response.HttpStatus = wRequest.HttpResponse.StatusCode;
 
-				// Close streams
+				// Close streams; the HttpResponse stays open for its headers until Reset or Dispose.
 				responseStream.Close();
-				wRequest.HttpResponse.Close();
 				
 				if (!wRequest.Timedout && (int)wRequest.HttpResponse.StatusCode != 0) wRequest.OnStatusChanged();
 
@@ -348,7 +347,6 @@ namespace Tordedex.Library.Web
 			finally { 
 				if (responseStream != null) responseStream.Close();
 				if (responseStreamReader != null) responseStreamReader.Close();
-				if (wRequest.HttpResponse != null) wRequest.HttpResponse.Close();
 			}
 		}
 		

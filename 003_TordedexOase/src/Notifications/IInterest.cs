@@ -6,7 +6,9 @@ namespace Tordedex.Oase.Notifications
     public enum InterestType
     {
         Delegate,
-        Command
+        Command,
+        AsTrigger,
+        ExecuteSynchronous
     }
 
     public interface IInterest<out TContext> : IOaseObject

@@ -41,6 +41,11 @@ namespace Tordedex.Oase.Notifications
             this.Target = target;
         }
 
+        public Interest( object noteType, TContext context, Action<INotification> target )
+            : this(noteType, context, InterestType.Delegate, target)
+        {
+        }
+
         public Interest( object noteType, TContext context, InterestType type, Type target )
             : this(noteType, context, type)
         {

@@ -45,7 +45,9 @@ namespace Tordedex.Oase.Notifications
             this._interestTypeHandlerMap = new Dictionary<InterestType, Action<IInterest<TContext>, INotification>>
                 {
                     { InterestType.Delegate, HandleDelegateInterest },
-                    { InterestType.Command,  HandleCommandInterest  }
+                    { InterestType.Command,  HandleCommandInterest  },
+                    { InterestType.AsTrigger, HandleDelegateInterest },
+                    { InterestType.ExecuteSynchronous, HandleDelegateInterest }
                 };
 
             Context.Disposed += ContextDisposedHandle;

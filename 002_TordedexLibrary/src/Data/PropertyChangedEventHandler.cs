@@ -1,0 +1,4 @@
+namespace Tordedex.Library.Data
+{
+	public delegate void PropertyChangedEventHandler(object sender, PropertyChangedEventArgs evt);
+}

@@ -1,0 +1,4 @@
+namespace Tordedex.Library.Utils
+{
+	public delegate void ClockTickEventHandler(float time);
+}

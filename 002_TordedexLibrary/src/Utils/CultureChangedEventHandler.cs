@@ -1,0 +1,6 @@
+using System.Globalization;
+
+namespace Tordedex.Library.Utils
+{
+	public delegate void CultureChangedEventHandler(CultureInfo oldCulture, CultureInfo newCulture);
+}

@@ -1,0 +1,4 @@
+namespace Tordedex.Library.Utils
+{
+	public delegate void TimerTickEventHandler(Timer.TimerObject timer);
+}
