@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Tordedex.Oase.Core;
 using Tordedex.Oase.Notifications;
-using Tordedex.Oase.Reflections;
 
 namespace Tordedex.Oase.Commands
 {
@@ -34,11 +33,7 @@ namespace Tordedex.Oase.Commands
         {
             ValidateIsInitialized( initSettings );
 
-            if( NotificationListeners.Count <= 0 )
-            {
-                NotificationListeners.AddRange( AttributeParser<TContext, TIdentifier, TComponent>.GetInstance( Context ).ParseDelegateInterestAttributes( this ) );
-                Context.Add( NotificationListeners );
-            }
+            AddDelegateInterests( NotificationListeners );
 
             return this;
         }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Tordedex.Oase.Mediators;
+using Tordedex.Oase.Modules;
 using Tordedex.Oase.Notifications;
 using Tordedex.Oase.Proxies;
 using Tordedex.Oase.Reflections;
@@ -8,8 +10,9 @@ namespace Tordedex.Oase.Core
 {
     /// <summary>
     /// Base of a context. Initialize registers every [CommandInterest] command of the context's
-    /// assembly, builds the proxy factory from the [FactoryEntry] proxies and then runs the
-    /// after-context-initialized hooks. Notes go through the context's Notifier. Synchronize
+    /// assembly, builds the proxy factory from the [FactoryEntry] proxies, finds the [FactoryEntry]
+    /// mediators and modules and then runs the after-context-initialized hooks. A mediator is kept
+    /// by its name and a module by its type until it is disposed. Notes go through the context's Notifier. Synchronize
     /// queues an action until the owner of the main thread calls ExecuteSynchronized.
     /// </summary>
     public abstract class AbstractContext<TContext, TIdentifier, TComponent>
@@ -17,6 +20,11 @@ namespace Tordedex.Oase.Core
         where TContext : class, IContext<TContext, TIdentifier, TComponent>
     {
         private readonly Queue<Action> _synchronizedActions = new Queue<Action>();
+
+        private Dictionary<Type, FactoryTypeEntry> _mediatorEntries;
+        private Dictionary<Type, FactoryTypeEntry> _moduleEntries;
+        private readonly Dictionary<string, IMediator<TContext, TIdentifier, TComponent>> _mediators = new Dictionary<string, IMediator<TContext, TIdentifier, TComponent>>();
+        private readonly Dictionary<Type, IModule<TContext, TIdentifier, TComponent>> _modules = new Dictionary<Type, IModule<TContext, TIdentifier, TComponent>>();
 
         public OaseEnvironment Environment { get; protected set; }
         public TIdentifier Identifier { get; protected set; }
@@ -50,6 +58,8 @@ namespace Tordedex.Oase.Core
             Add( NotificationListeners );
 
             ProxyFactory<TContext, TIdentifier, TComponent>.GetInstance( Context ).Inititalize( initSettings );
+            _mediatorEntries = parser.ParseFactoryEntryAttributes( typeof( IMediator<TContext, TIdentifier, TComponent> ) );
+            _moduleEntries = parser.ParseFactoryEntryAttributes( typeof( IModule<TContext, TIdentifier, TComponent> ) );
 
             parser.AfterContextInitialized();
 
@@ -59,6 +69,26 @@ namespace Tordedex.Oase.Core
         public T GetProxy<T>() where T : IProxy<TContext, TIdentifier, TComponent>
         {
             return ProxyFactory<TContext, TIdentifier, TComponent>.GetInstance( Context ).Get<T>();
+        }
+
+        public T GetMediator<T>( string name, TComponent viewComponent ) where T : IMediator<TContext, TIdentifier, TComponent>
+        {
+            IMediator<TContext, TIdentifier, TComponent> mediator;
+
+            if( !_mediators.TryGetValue( name, out mediator ) || mediator.IsDisposed )
+                _mediators[name] = mediator = (T)Activator.CreateInstance( _mediatorEntries[typeof( T )].Type, new object[] { Context, name, viewComponent } );
+
+            return (T)mediator;
+        }
+
+        public T GetModule<T>( TComponent component ) where T : IModule<TContext, TIdentifier, TComponent>
+        {
+            IModule<TContext, TIdentifier, TComponent> module;
+
+            if( !_modules.TryGetValue( typeof( T ), out module ) || module.IsDisposed )
+                _modules[typeof( T )] = module = (T)Activator.CreateInstance( _moduleEntries[typeof( T )].Type, new object[] { Context, _moduleEntries[typeof( T )].Name, component } );
+
+            return (T)module;
         }
 
         #region Synchronize

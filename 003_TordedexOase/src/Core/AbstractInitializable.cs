@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using Tordedex.Oase.Notifications;
+using Tordedex.Oase.Reflections;
 
 namespace Tordedex.Oase.Core
 {
@@ -54,6 +57,19 @@ namespace Tordedex.Oase.Core
         {
             if( !IsInitialized )
                 throw new TypeInitializationException( GetType().FullName, null );
+        }
+
+        /// <summary>
+        /// Registers the instance's [DelegateInterest] methods with the context, once: the list is
+        /// filled and added only while it is empty.
+        /// </summary>
+        protected void AddDelegateInterests( List<IInterest<TContext>> listeners )
+        {
+            if( listeners.Count > 0 )
+                return;
+
+            listeners.AddRange( AttributeParser<TContext, TIdentifier, TComponent>.GetInstance( Context ).ParseDelegateInterestAttributes( this ) );
+            Context.Add( listeners );
         }
 
         public virtual void Reset()

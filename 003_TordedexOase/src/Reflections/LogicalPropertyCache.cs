@@ -20,5 +20,10 @@ namespace Tordedex.Oase.Reflections
         {
             Cache[type] = sourceProperties;
         }
+
+        public static bool TryGet( Type type, out Dictionary<string, LogicalPropertyCacheEntry> sourceProperties )
+        {
+            return Cache.TryGetValue( type, out sourceProperties );
+        }
     }
 }
