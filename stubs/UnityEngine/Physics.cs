@@ -281,7 +281,7 @@ namespace UnityEngine
             if (rb != null && rb.gameObject != target.gameObject) objects.Add(rb.gameObject);
             foreach (var go in objects)
                 foreach (var c in go.components.ToArray())
-                    if (c is MonoBehaviour mb && mb.isActiveAndEnabled && !mb.destroyed) Messages.Send(mb, message, arg, true);
+                    if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed && go.activeInHierarchy) Messages.Send(mb, message, arg, true);   // disabled scripts get them too
         }
 
         internal static void Reset() { triggers.Clear(); touching.Clear(); }

@@ -43,7 +43,7 @@ namespace UnityEngine
             for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType)
             {
                 var candidates = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(x => x.Name == name && x.GetParameters().Length <= 1).ToList();
+                    .Where(x => x.Name == name && !x.IsGenericMethod && x.GetParameters().Length <= (withArg ? 1 : 0)).ToList();
                 if (candidates.Count == 0) continue;
                 m = candidates.FirstOrDefault(x => x.GetParameters().Length == (withArg ? 1 : 0)) ?? candidates[0];
                 break;
@@ -58,7 +58,13 @@ namespace UnityEngine
             var m = Find(c.GetType(), name, withArg);
             if (m == null) return;
             var ps = m.GetParameters();
-            try { m.Invoke(c, ps.Length == 0 ? null : new[] { arg }); }
+            if (ps.Length == 1 && arg != null && !ps[0].ParameterType.IsInstanceOfType(arg)) return;
+            try
+            {
+                // a message may be a coroutine, e.g. IEnumerator Start()
+                if (m.Invoke(c, ps.Length == 0 ? null : new[] { arg }) is IEnumerator routine && c is MonoBehaviour mb)
+                    Coroutines.Start(mb, routine);
+            }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
         }
     }
@@ -338,6 +344,7 @@ namespace UnityEngine
         internal static void Frame(float dt)
         {
             Time.Advance(dt);
+            ProcessDestroys();                       // what the host's actions destroyed between frames
             SceneManagement.SceneManager.ProcessPending();
             Input.BeginFrame();
             foreach (var b in ActiveBehaviours())

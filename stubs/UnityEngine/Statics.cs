@@ -263,9 +263,31 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WWW
+    /// <summary>A coroutine waits while keepWaiting is true.</summary>
+    public abstract class CustomYieldInstruction : System.Collections.IEnumerator
     {
-        WWW() { }
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public void Reset() { }
+    }
+
+    /// <summary>A download over HTTP, started at construction; a coroutine can yield it until it is done.</summary>
+    public sealed class WWW : CustomYieldInstruction, IDisposable
+    {
+        static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient();
+        readonly System.Threading.Tasks.Task<byte[]> download;
+
+        public WWW(string url) { download = System.Threading.Tasks.Task.Run(() => http.GetByteArrayAsync(url)); }
+        public bool isDone => download.IsCompleted;
+        public override bool keepWaiting => !isDone;
+        public string error => !isDone || download.Status == System.Threading.Tasks.TaskStatus.RanToCompletion ? null
+            : download.Exception?.GetBaseException().Message ?? "canceled";
+        public byte[] bytes => isDone && download.Status == System.Threading.Tasks.TaskStatus.RanToCompletion ? download.Result : new byte[0];
+        public string text => System.Text.Encoding.UTF8.GetString(bytes);
+        public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+        public void Dispose() { }
+
         /// <summary>Escapes for a URL; spaces become '+'.</summary>
         public static string EscapeURL(string s) => System.Net.WebUtility.UrlEncode(s);
     }
