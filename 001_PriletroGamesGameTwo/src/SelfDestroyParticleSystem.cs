@@ -3,7 +3,6 @@
  * AdditionalDestroyTime has passed in real time.
  */
 using System.Collections;
-using Priletro.Games.GameTwo.Modules.CoreGame.Game.PowerUps.Balloon;
 using UnityEngine;
 
 public class SelfDestroyParticleSystem : MonoBehaviour

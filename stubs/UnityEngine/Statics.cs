@@ -81,6 +81,14 @@ namespace UnityEngine
         Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
 
+    /// <summary>The machine this runs on stands in for the device.</summary>
+    public static class SystemInfo
+    {
+        public static string deviceModel => "Stand-in (" + System.Environment.MachineName + ")";
+        public static string deviceUniqueIdentifier => System.Environment.MachineName + "/" + System.Environment.UserName;
+        public static string operatingSystem => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
+    }
+
     public static class Application
     {
         internal static bool quitRequested;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Tordedex.Oase.Reflections;
-using Tordedex.Oase.Builders;
 using Tordedex.Oase.Core;
 using Tordedex.Oase.Modules;
 using Priletro.Games.GameTwo.Shared;

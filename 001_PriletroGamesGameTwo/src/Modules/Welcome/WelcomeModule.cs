@@ -1,7 +1,6 @@
 using UnityEngine;
 using Tordedex.Oase.Core;
 using Tordedex.Oase.Reflections;
-using Tordedex.Oase.Visitor;
 
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Base;

@@ -5,16 +5,12 @@
 using UnityEngine;
 using Priletro.Games.GameTwo.Shared.Services;
 using Tordedex.Oase.Notifications;
-using Priletro.Games.GameTwo.Screens;
 using Tordedex.Oase.Core;
 using Tordedex.Oase.Reflections;
-using Priletro.Games.GameTwo.Shared.Responses;
-using Priletro.Games.GameTwo.Shared.Events;
 using Tordedex.Library.Web;
 using Tordedex.Oase.Proxies;
 using Priletro.Games.GameTwo.Shared.Data;
 using System;
-using Priletro.GameTwo.SampleClassLibrary;
 
 namespace Priletro.Games.GameTwo.Shared.Base
 {

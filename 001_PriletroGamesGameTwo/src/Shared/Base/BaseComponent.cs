@@ -10,7 +10,7 @@ using Tordedex.Oase.Unity.Base;
 
 namespace Priletro.Games.GameTwo.Shared.Base
 {
-    public abstract class BaseComponent : UnityComponent<MainContext, MainContextIdentifier, BaseComponent>, INotificationListener<MainContext>, IDisposable
+    public abstract class BaseComponent : UnityComponent<MainContext, MainContextIdentifier, BaseComponent>, IInitializable<MainContext, MainContextIdentifier, BaseComponent>, INotificationListener<MainContext>, IDisposable
     {
 
         protected readonly List<IInterest<MainContext>> _notificationListeners = new List<IInterest<MainContext>>();
@@ -93,6 +93,12 @@ namespace Priletro.Games.GameTwo.Shared.Base
         MainContext IContextual<MainContext, MainContextIdentifier, BaseComponent>.Context
         {
             get { return Context; }
+        }
+
+        IInitializable<MainContext, MainContextIdentifier, BaseComponent> IInitializable<MainContext, MainContextIdentifier, BaseComponent>.Initialize<T>(T initSettings)
+        {
+            InitSettings = initSettings;
+            return this;
         }
     }
 }

@@ -8,15 +8,11 @@ using UnityEngine;
 using System;
 using Priletro.Games.GameTwo.Shared.Services;
 using Tordedex.Oase.Notifications;
-using Priletro.Games.GameTwo.Screens;
 using Priletro.Games.GameTwo.Shared.Base;
 using Tordedex.Oase.Commands;
 using Tordedex.Oase.Core;
 using Tordedex.Oase.Reflections;
-using Priletro.Games.GameTwo.Shared.Responses;
-using Priletro.Games.GameTwo.Shared.Events;
 using Priletro.Games.GameTwo.Shared.Data;
-using Priletro.GameTwo.SampleClassLibrary;
 using Priletro.Games.GameTwo.Shared.Commands;
 
 namespace Priletro.Games.GameTwo.Shared.Commands
@@ -31,7 +27,7 @@ namespace Priletro.Games.GameTwo.Shared.Commands
 		{
 		}
 
-		override public ICommand<MainContext, MainContextIdentifier, BaseComponent> Initialize(Object initSettings)
+		override public ICommand<MainContext, MainContextIdentifier, BaseComponent> Initialize(object initSettings)
 		{
 			// When ValidateIsInitialized returns true, the command is returned at once and base
 			// initialization is skipped.

@@ -9,17 +9,12 @@ using UnityEngine;
 using System;
 using Priletro.Games.GameTwo.Shared.Services;
 using Tordedex.Oase.Notifications;
-using Priletro.Games.GameTwo.Screens;
 using Priletro.Games.GameTwo.Shared.Base;
 using Tordedex.Oase.Commands;
 using Tordedex.Oase.Core;
 using Tordedex.Oase.Reflections;
-using Priletro.Games.GameTwo.Shared.Responses;
-using Priletro.Games.GameTwo.Shared.Events;
 using Tordedex.Library.Web;
-using Priletro.Games.GameTwo.Shared.Applications;
 using Priletro.Games.GameTwo.Shared.Data;
-using Priletro.GameTwo.SampleClassLibrary;
 using Priletro.Games.GameTwo.Shared.Proxies;
 using Priletro.Games.GameTwo.Shared.Commands;
 
@@ -51,7 +46,7 @@ namespace Priletro.Games.GameTwo.Shared.Commands
 			
 		}
 
-		override public ICommand<MainContext, MainContextIdentifier, BaseComponent> Initialize(Object initSettings)
+		override public ICommand<MainContext, MainContextIdentifier, BaseComponent> Initialize(object initSettings)
 		{
 			if (ValidateIsInitialized(initSettings)) return this;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Tordedex.Oase;
 using Tordedex.Oase.Data;
-using Tordedex.Oase.Log;
 using Priletro.Games.GameTwo.Shared.Base;
 
 namespace Priletro.Games.GameTwo.Shared.Data

@@ -1,7 +1,6 @@
 using System;
 using Tordedex.Oase;
 using Tordedex.Oase.Data;
-using Tordedex.Oase.Log;
 using Priletro.Games.GameTwo.Shared.Base;
 
 namespace Priletro.Games.GameTwo.Shared.Data

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Tordedex.Oase;
 using Tordedex.Oase.Data;
-using Tordedex.Oase.Log;
 using Priletro.Games.GameTwo.Shared.Base;
 
 namespace Priletro.Games.GameTwo.Shared.Data

@@ -1,7 +1,6 @@
 using System;
 using Tordedex.Oase;
 using Tordedex.Oase.Data;
-using Tordedex.Oase.Log;
 using Priletro.Games.GameTwo.Shared.Base;
 using Priletro.Games.GameTwo.Shared.Utils.Security;
 

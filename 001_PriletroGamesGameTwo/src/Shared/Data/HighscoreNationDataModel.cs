@@ -1,6 +1,5 @@
 using Tordedex.Oase;
 using Tordedex.Oase.Data;
-using Tordedex.Oase.Log;
 using Priletro.Games.GameTwo.Shared.Base;
 
 namespace Priletro.Games.GameTwo.Shared.Data

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace Priletro.Games.GameTwo.Shared.Extensions
 {
@@ -15,7 +16,7 @@ namespace Priletro.Games.GameTwo.Shared.Extensions
             if (!typeof(T).IsEnum)
                 throw new ArgumentException(String.Format("Argumnent {0} is not an Enum", typeof(T).FullName));
             
-            T[] Arr = (T[])Enum.GetValues(src.GetType());
+            T[] Arr = ((T[])Enum.GetValues(src.GetType())).Distinct().ToArray();
             int j = Array.IndexOf<T>(Arr, src) + 1;
 
             return (Arr.Length == j) ? Arr[0] : Arr[j];           

@@ -1,48 +1,35 @@
-using System;
 using System.Collections;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
-using Tordedex.Oase.Core;
-using Tordedex.Oase.Reflections;
-using Tordedex.Oase.Builders;
-using Tordedex.Oase.Commands;
-using Tordedex.Oase.Data;
-using Tordedex.Oase.Extensions;
 using Tordedex.Oase.Mediators;
-using Tordedex.Oase.Notifications;
-using Priletro.Games.GameTwo.Shared;
-using Priletro.Games.GameTwo.Shared.Data;
-using Priletro.Games.GameTwo.Shared.Mediators;
-using Priletro.Games.GameTwo.Shared.Notifications;
-using Priletro.Games.GameTwo.Shared.Notifications.Data;
-using Priletro.Games.GameTwo.Shared.Proxies;
-using Priletro.Games.GameTwo.Shared.Ui;
+using Tordedex.Oase.Reflections;
 using Priletro.Games.GameTwo.Shared.Base;
 using Priletro.Games.GameTwo.Shared.Routing;
-using Priletro.Games.GameTwo.Modules.Lobby.Proxies;
-using Priletro.Games.GameTwo.Modules.Lobby.Mediators;
-using Priletro.Games.GameTwo.Modules.Lobby.Ui;
+using Priletro.Games.GameTwo.Shared.Ui;
 
-namespace Priletro.Games.GameTwo.Modules.Lobby.Mediators
+namespace Priletro.Games.GameTwo.Shared.Mediators
 {
+    /// <summary>
+    /// Target of the SceneLoader route. The route's data names the scene to load (the game scene
+    /// when it names none). When the loading screen has been shown the scene is loaded, and then
+    /// the route moves on: to the game for the game scene, else to the default route.
+    /// </summary>
     [FactoryEntry(MainContextIdentifier.Main)]
-    public class GameLoaderMediator : AbstractUiMediator<GameLoaderUi>
+    public class SceneLoaderUiMediator : AbstractUiMediator<SceneLoaderUi>
     {
-        bool _gameSceneLoaded;
-        public event Action GameSceneLoaded;
+        private string _sceneName;
 
-        public GameLoaderMediator(MainContext context)
+        public SceneLoaderUiMediator(MainContext context)
             : base(context)
         {
         }
 
-        public GameLoaderMediator(MainContext context, string name)
+        public SceneLoaderUiMediator(MainContext context, string name)
             : base(context, name)
         {
         }
 
-        public GameLoaderMediator(MainContext context, string name, BaseComponent component)
+        public SceneLoaderUiMediator(MainContext context, string name, BaseComponent component)
             : base(context, name, component)
         {
         }
@@ -52,42 +39,49 @@ namespace Priletro.Games.GameTwo.Modules.Lobby.Mediators
             if (ValidateIsInitialized(initSettings)) return this;
             base.Initialize(initSettings);
 
-            _gameSceneLoaded = false;
-            IsNestedRouteTarget = true;
-            IsOverlay = true;
-            IsModal = true;              //this mediator can show up on top of a nested route...
+            IsArchivable = false;     //Back never returns to the loading screen
+            IsModal = true;
 
             Ui.Initialize(Context);
             Ui.AnimationFinished += UiAnimationFinished;
             return this;
         }
 
+        public override bool On(RouteEventArgs routeEvent)
+        {
+            _sceneName = routeEvent.Data as string ?? SceneNames.Game.ToString();
+
+            return base.On(routeEvent);
+        }
+
         void UiAnimationFinished(string name)
         {
             if (name == Ui.ShowUiAnimation.ToString())
             {
-                if (!_gameSceneLoaded) Ui.StartCoroutine(LoadGameScene());
-                else OnGameSceneLoaded();
+                Ui.StartCoroutine(LoadScene());
             }
         }
 
-        protected IEnumerator LoadGameScene()
+        protected IEnumerator LoadScene()
         {
-            //First, make sure the active scene is not the scene with the lights in it (so that we keep all the lighting from that scene)
-            SceneManager.SetActiveScene(SceneManager.GetSceneByName("Main"));
+            AsyncOperation loadIntoScene = SceneManager.LoadSceneAsync(_sceneName, LoadSceneMode.Single);
 
-            AsyncOperation loadIntoScene = SceneManager.LoadSceneAsync("Game", LoadSceneMode.Single);
-
-            //wait until the game has been loaded
+            //wait until the scene has been loaded
             while (!loadIntoScene.isDone) yield return new WaitForEndOfFrame();
 
-            OnGameSceneLoaded();
+            OnSceneLoaded();
         }
 
-        protected void OnGameSceneLoaded()
+        protected void OnSceneLoaded()
         {
-            var handler = GameSceneLoaded;
-            if (null != handler) handler();
+            if (_sceneName == SceneNames.Game.ToString())
+            {
+                ExecuteRoute(RouteTypes.Game);
+            }
+            else
+            {
+                Router.GetInstance().ExecuteDefaultRoute();
+            }
         }
     }
 }

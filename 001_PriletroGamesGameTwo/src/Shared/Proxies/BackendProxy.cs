@@ -144,7 +144,7 @@ namespace Priletro.Games.GameTwo.Shared.Proxies
         #endregion
 
 
-        public override IProxy<MainContext, MainContextIdentifier, BaseComponent> Initialize(Object initSettings)
+        public override IProxy<MainContext, MainContextIdentifier, BaseComponent> Initialize(object initSettings)
         {
             if (ValidateIsInitialized(initSettings))
             {

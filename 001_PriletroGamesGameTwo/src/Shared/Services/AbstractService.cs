@@ -62,7 +62,7 @@ namespace Priletro.Games.GameTwo.Shared.Services {
             return GetPrepareData<T>(state.Response.Body);
         }
 
-        protected virtual RequestState ExecuteRequest<TData, TReturn>(string requestId, string url, TData data, string method) {
+        protected virtual RequestState ExecuteRequest<TData, TReturn>(string requestId, string url, TData data, string method = null) {
             Debug.LogWarning(GetType().Name + ".ExecuteRequest( " +
                 "requestId: '" + requestId + "', " +
                 "url: '" + url + "', " +

@@ -1,19 +1,14 @@
 using UnityEngine;
-using UnityEngine.UI;
-using Tordedex.Oase.Core;
-using Tordedex.Oase.Reflections;
-using Tordedex.Oase.Builders;
-using Priletro.Games.GameTwo.Shared;
-using Priletro.Games.GameTwo.Shared.Ui;
-using Priletro.Games.GameTwo.Shared.Utils;
-using Priletro.Games.GameTwo.Shared.Base;
 
-namespace Priletro.Games.GameTwo.Modules.Lobby.Ui
+namespace Priletro.Games.GameTwo.Shared.Ui
 {
-    public class GameLoaderUi : WindowUi
+    /// <summary>
+    /// The loading screen shown while the SceneLoader route loads a scene.
+    /// </summary>
+    public class SceneLoaderUi : WindowUi
     {
         public Transform LoadingSpinnerUi;
-        public GameLoaderUi() { }
+        public SceneLoaderUi() { }
 
         public override void Initialize(MainContext context)
         {

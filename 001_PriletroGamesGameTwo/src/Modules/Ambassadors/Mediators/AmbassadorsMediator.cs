@@ -77,7 +77,7 @@ namespace Priletro.Games.GameTwo.Modules.Ambassadors.Mediators
                 : TrackGenerator.GetInstance().Configuration.Tracks.Count;
 
             Ui.ViewModel.Ambassador = replaySeedContainer != null
-                ? replaySeedContainer.Ambassador
+                ? (AmbassadorTypes)replaySeedContainer.Ambassador
                 : Context.GetProxy<AmbassadorsProxy>().LoadAmbassador();
 
             MainComponent.GetInstance().HardBackButtonClicked += OnHardBackButtonClicked;

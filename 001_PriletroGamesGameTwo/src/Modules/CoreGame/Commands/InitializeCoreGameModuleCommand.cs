@@ -34,7 +34,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Commands
         /// </summary>
         /// <param name="initSettings">The initialization settings</param>
         /// <returns>The a reference to the command</returns>
-        public override Tordedex.Oase.Commands.ICommand<MainContext, MainContextIdentifier, BaseComponent> Initialize(Object initSettings)
+        public override Tordedex.Oase.Commands.ICommand<MainContext, MainContextIdentifier, BaseComponent> Initialize(object initSettings)
         {
             if (ValidateIsInitialized(initSettings))
             {
@@ -70,7 +70,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Commands
             OnExecuted();
         }
 
-        private void InitializeModuleComponents(Object initSettings)
+        private void InitializeModuleComponents(object initSettings)
         {
             // game proxy
             CoreGameProxy proxy = Context.GetProxy<CoreGameProxy>();

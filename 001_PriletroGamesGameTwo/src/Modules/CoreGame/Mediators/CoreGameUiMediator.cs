@@ -1,5 +1,4 @@
 using System;
-using Priletro.Games.GameTwo.Modules.CoreGame.Cameras;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Buffs;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements;

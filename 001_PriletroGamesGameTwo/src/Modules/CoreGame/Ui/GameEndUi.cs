@@ -6,7 +6,6 @@ using Priletro.Games.GameTwo.Shared.Data;
 using Priletro.Games.GameTwo.Shared.Data.Stats;
 using Priletro.Games.GameTwo.Shared.Extensions;
 using Priletro.Games.GameTwo.Shared.Notifications;
-using Priletro.Games.GameTwo.Shared.Prefs;
 using Priletro.Games.GameTwo.Shared.Proxies;
 using Priletro.Games.GameTwo.Shared.Ui;
 using Priletro.Games.GameTwo.Shared.Utils.Timers;

@@ -5,11 +5,9 @@
 using System;
 using Priletro.Games.GameTwo.Modules.Help.Data;
 using Priletro.Games.GameTwo.Shared;
-using Priletro.Games.GameTwo.Shared.Assets;
 using Priletro.Games.GameTwo.Shared.Base;
 using Tordedex.Oase.Proxies;
 using Tordedex.Oase.Reflections;
-using Tordedex.Oase.Unity.Asynchronicity;
 
 namespace Priletro.Games.GameTwo.Modules.Help.Proxies
 {

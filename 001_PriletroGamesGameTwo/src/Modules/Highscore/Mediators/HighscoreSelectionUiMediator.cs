@@ -1,6 +1,5 @@
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Data;
-using Priletro.Games.GameTwo.Shared.Exceptions;
 using Priletro.Games.GameTwo.Shared.Mediators;
 using Priletro.Games.GameTwo.Shared.Routing;
 using Priletro.Games.GameTwo.Shared.Ui;

@@ -1,15 +1,13 @@
-using System.Collections.Generic;
 using Priletro.Games.GameTwo.Modules.Highscore.Data;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Base;
-using Priletro.Games.GameTwo.Shared.Constants;
 using UnityEngine;
 using Tordedex.Oase.Proxies;
 using Tordedex.Oase.Reflections;
 
 namespace Priletro.Games.GameTwo.Modules.Highscore.Proxies
 {
-    [FactoryEntry(identifierValue: MainContextIdentifier.Main)]
+    [FactoryEntry(contextIdentifier: MainContextIdentifier.Main)]
     public class HighscoreProxy : BaseProxy
     {
         #region Constructors (1) 
@@ -36,22 +34,6 @@ namespace Priletro.Games.GameTwo.Modules.Highscore.Proxies
             base.Initialize(initSettings);
 
             this.ViewModel = new HighscoreViewModel();
-
-            // Laden der HighScores vom JSON-File
-            TextAsset jsonText =
-                Resources.Load<TextAsset>(Resourcen.HIGHSCOREJSON);
-            if (jsonText != null)
-            {
-                this.ViewModel = JsonDataLoader.LoadHighscores(jsonText.text);
-                Debug.Log($"Add ViewModel with data.");
-            }
-            else
-            {
-                this.ViewModel = new HighscoreViewModel();
-                this.ViewModel.Highscore = new List<HighscoreEntry>();
-                this.ViewModel.Highscore.Add(new HighscoreEntry(){ PlayerName = "BLA", Points = 10});
-                Debug.LogError($"Can't find highscore file:  '{Resourcen.HIGHSCOREJSON}'");
-            }
 
             return this;
         }

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Priletro.Games.GameTwo.Modules.Highscore.Controller;
-using Priletro.Games.GameTwo.Modules.Highscore.Ui.Windows;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Data;
 using Priletro.Games.GameTwo.Shared.Extensions;

@@ -4,7 +4,6 @@ using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Data;
 using Priletro.Games.GameTwo.Shared.Proxies;
 using Priletro.Games.GameTwo.Shared.Ui;
-using Priletro.Games.GameTwo.Shared.Ui.ScriptableObjects;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Data;
-using Priletro.Games.GameTwo.Shared.Ui.ScriptableObjects;
 using UnityEngine;
 using UnityEngine.UI;
 

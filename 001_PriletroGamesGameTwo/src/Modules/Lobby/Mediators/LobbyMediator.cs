@@ -1,10 +1,8 @@
 using UnityEngine;
 using Tordedex.Oase.Core;
 using Tordedex.Oase.Reflections;
-using Tordedex.Oase.Builders;
 using Tordedex.Oase.Commands;
 using Tordedex.Oase.Data;
-using Tordedex.Oase.Extensions;
 using Tordedex.Oase.Mediators;
 using Tordedex.Oase.Notifications;
 using Priletro.Games.GameTwo.Shared;
@@ -12,7 +10,6 @@ using Priletro.Games.GameTwo.Shared.Data;
 using Priletro.Games.GameTwo.Shared.Extensions;
 using Priletro.Games.GameTwo.Shared.Mediators;
 using Priletro.Games.GameTwo.Shared.Notifications;
-using Priletro.Games.GameTwo.Shared.Notifications.Data;
 using Priletro.Games.GameTwo.Shared.Proxies;
 using Priletro.Games.GameTwo.Shared.Ui;
 using Priletro.Games.GameTwo.Shared.Base;

@@ -7,12 +7,10 @@
  */
 using System;
 
-using Priletro.Games.GameTwo.Modules.Lobby.Contracts;
 using Priletro.Games.GameTwo.Modules.Lobby.Data;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Base;
 using Priletro.Games.GameTwo.Shared.Data;
-using Priletro.Games.GameTwo.Shared.Injects;
 using Tordedex.Oase.Proxies;
 using Tordedex.Oase.Reflections;
 

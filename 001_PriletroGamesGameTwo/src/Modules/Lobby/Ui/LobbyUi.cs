@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Tordedex.Library.Data;
 using Tordedex.Oase.Core;
 using Tordedex.Oase.Reflections;
-using Tordedex.Oase.Builders;
 using Tordedex.Oase.Data;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Data;
@@ -25,7 +24,7 @@ namespace Priletro.Games.GameTwo.Modules.Lobby.Ui
 
         //COMPONENTS
         public Image WorldOverlay;
-        public GameLoaderUi GameLoaderUi;
+        public SceneLoaderUi GameLoaderUi;
 
         public VerticalLayoutGroup ButtonContainer;
         public Button QuitButton;

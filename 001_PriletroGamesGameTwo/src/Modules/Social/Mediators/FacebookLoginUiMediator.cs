@@ -8,8 +8,6 @@ using Priletro.Games.GameTwo.Shared.Notifications;
 using Priletro.Games.GameTwo.Shared.Proxies;
 using Priletro.Games.GameTwo.Shared.Routing;
 using Priletro.Games.GameTwo.Shared.Ui;
-using Priletro.Games.GameTwo.Shared.Ui.World.Score;
-using Priletro.Games.GameTwo.Shared.World;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,6 +1,5 @@
 using System;
 using Priletro.Games.GameTwo.Shared.Ui;
-using Priletro.Games.GameTwo.Shared.Ui.Fx.Toggle;
 using UnityEngine.UI;
 
 namespace Priletro.Games.GameTwo.Modules.Social.Ui

@@ -1,5 +1,4 @@
 using System;
-using Priletro.Games.GameTwo.Modules.Facebook.Proxies;
 using Priletro.Games.GameTwo.Modules.Social.Data;
 using Priletro.Games.GameTwo.Shared;
 using UnityEngine;

@@ -5,6 +5,7 @@ using Priletro.Games.GameTwo.Shared.Data;
 using Priletro.Games.GameTwo.Shared.Ui;
 using UnityEngine;
 using UnityEngine.UI;
+using Tordedex.Oase.Data;
 using Tordedex.Oase.Unity.Extensions;
 
 namespace Priletro.Games.GameTwo.Modules.Social.Ui

@@ -6,7 +6,6 @@
  * the proxy field is still null.
  */
 using System;
-using Priletro.Games.GameTwo.Modules.Startup.Notifications;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Base;
 using Priletro.Games.GameTwo.Shared.Notifications;

@@ -4,7 +4,6 @@
  * anything.
  */
 using System;
-using Priletro.Games.GameTwo.Modules.Startup.Notifications;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Base;
 using Priletro.Games.GameTwo.Shared.Notifications;

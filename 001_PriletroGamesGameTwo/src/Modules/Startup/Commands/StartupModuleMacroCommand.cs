@@ -17,7 +17,6 @@ using Priletro.Games.GameTwo.Shared.Proxies;
 using Tordedex.Oase.Commands;
 using Tordedex.Oase.Core;
 using Tordedex.Oase.Reflections;
-using Tordedex.Oase.Unity.Facebook.Commands;
 
 namespace Priletro.Games.GameTwo.Modules.Startup.Commands {
 	[CommandInterest(NoteTypes.StartupModuleMacroCommand, MainContextIdentifier.Main)]

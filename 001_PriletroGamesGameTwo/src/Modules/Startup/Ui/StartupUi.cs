@@ -3,7 +3,6 @@ using Priletro.Games.GameTwo.Shared.Ui;
 using UnityEngine;
 using UnityEngine.UI;
 using Tordedex.Library.Utils;
-using Tordedex.Oase.Extensions;
 using Tordedex.Oase.Reflections;
 using Priletro.Games.GameTwo.Shared;
 

@@ -6,7 +6,6 @@ using Priletro.Games.GameTwo.Shared.Base;
 using Priletro.Games.GameTwo.Shared.Data;
 using UnityEngine;
 using UnityEngine.UI;
-using Tordedex.Oase.Extensions;
 using Tordedex.Oase.Reflections;
 
 namespace Priletro.Games.GameTwo.Modules.Welcome.Ui

@@ -2,7 +2,6 @@ using Priletro.Games.GameTwo.Shared.Base;
 using UnityEngine;
 using UnityEngine.UI;
 using Tordedex.Library.Utils;
-using Tordedex.Oase.Extensions;
 using Tordedex.Oase.Reflections;
 using Priletro.Games.GameTwo.Shared.Proxies;
 using Priletro.Games.GameTwo.Shared;

@@ -1,11 +1,21 @@
 using UnityEngine;
 using Tordedex.Library.Utils;
 
-namespace Priletro.Games.GameTwo.Shared.Utils
+namespace Priletro.Games.GameTwo.Shared.Utils.Timers
 {
-    public class TimerClockComp : MonoBehaviour, IClock
+    /// <summary>
+    /// The clock of the game's timers: it ticks on every frame until it is paused or stopped.
+    /// Initialize also starts the library's TimerClock for the library Timer.
+    /// </summary>
+    public class UnityClock : MonoBehaviour, IClock
     {
         public bool IsInitialized
+        {
+            get;
+            protected set;
+        }
+
+        public bool IsRunning
         {
             get;
             protected set;
@@ -15,7 +25,7 @@ namespace Priletro.Games.GameTwo.Shared.Utils
         
 		public event ClockTickEventHandler Tick;
 
-		~TimerClockComp() {
+		~UnityClock() {
 			if(clock != null) {
 				clock.Stop();
 			}
@@ -33,12 +43,28 @@ namespace Priletro.Games.GameTwo.Shared.Utils
         
         public void Stop()
         {
+            IsRunning = false;
             clock.Stop();
         }
         
         public void Pause()
         {
+            IsRunning = false;
             clock.Pause();
+        }
+
+        protected virtual void Awake()
+        {
+            IsRunning = true;
+        }
+
+        protected virtual void Update()
+        {
+            var handler = Tick;
+            if (IsRunning && handler != null)
+            {
+                handler(Time.realtimeSinceStartup);
+            }
         }
     }
 }

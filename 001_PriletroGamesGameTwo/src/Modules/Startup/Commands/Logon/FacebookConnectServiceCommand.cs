@@ -64,8 +64,8 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Commands.Logon
         {
             var response = requeststate.Response;
 
-            bool notFound = response.HttpStatus == 404;
-            bool preconditionFailed = response.HttpStatus == 412;
+            bool notFound = (int)response.HttpStatus == 404;
+            bool preconditionFailed = (int)response.HttpStatus == 412;
             // Any other status skips this block, and this method then makes no OnExecuted call.
             if (notFound || preconditionFailed)
             {

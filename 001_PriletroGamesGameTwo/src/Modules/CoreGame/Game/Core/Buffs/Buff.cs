@@ -5,12 +5,10 @@ using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Settings;
 using Priletro.Games.GameTwo.Shared.Notifications;
 using Priletro.Games.GameTwo.Shared.Utils.Security;
-using Priletro.Games.GameTwo.Shared.Utils.Serialization;
 
 using UnityEngine;
 
 using Tordedex.Oase.Notifications;
-using Tordedex.Oase.Serialization;
 namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Buffs
 {
     using Priletro.Games.GameTwo.Shared;

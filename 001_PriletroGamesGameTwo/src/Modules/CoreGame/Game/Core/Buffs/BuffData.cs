@@ -2,13 +2,9 @@ using System;
 
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Settings;
-using Priletro.Games.GameTwo.Modules.CoreGame.Game.Spawn;
 using Priletro.Games.GameTwo.Shared.Utils.Security;
-using Priletro.Games.GameTwo.Shared.Utils.Serialization;
 
 using UnityEngine;
-
-using Tordedex.Oase.Serialization;
 
 namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Buffs
 {

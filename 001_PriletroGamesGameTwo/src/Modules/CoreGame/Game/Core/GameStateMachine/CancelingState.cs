@@ -9,7 +9,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameStateMachine {
 		}
 
 		public virtual void ExecuteRoute( RouteTypes routeType, object data = null ) {
-			Router.GetInstance().Execute( new Route( route: routeType, data: data ) );
+			Router.GetInstance().Execute( new Route( null, routeType, data ) );
 		}
 
 		public override void OnEnter() {

@@ -4,7 +4,6 @@ using Priletro.Games.GameTwo.Shared.Notifications;
 using Priletro.Games.GameTwo.Shared.Utils.Security;
 using Priletro.Games.GameTwo.Shared.Utils.Timers;
 using UnityEngine;
-using Priletro.Games.GameTwo.Modules.CoreGame.Game.Controls;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Input;
 namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameStateMachine
 {

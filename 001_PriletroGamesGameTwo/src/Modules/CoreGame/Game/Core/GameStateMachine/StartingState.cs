@@ -5,7 +5,6 @@ using Priletro.Games.GameTwo.Shared.Data.Stats;
 using Priletro.Games.GameTwo.Shared.Notifications;
 using Priletro.Games.GameTwo.Shared.Utils.Security;
 using Priletro.Games.GameTwo.Shared.Utils.Timers;
-using Priletro.Games.GameTwo.Modules.CoreGame.Game.Controls;
 using UnityEngine;
 
 namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameStateMachine

@@ -2,7 +2,6 @@ using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements;
 using Priletro.Games.GameTwo.Modules.CoreGame.Ui;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Data.Stats;
-using Priletro.Games.GameTwo.Shared.Data.LevelDesign;
 using UnityEngine;
 
 namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameStateMachine

@@ -1,5 +1,4 @@
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements;
-using Priletro.Games.GameTwo.Shared.Data.LevelDesign;
 using Priletro.Games.GameTwo.Shared.Data.Stats;
 using UnityEngine;
 

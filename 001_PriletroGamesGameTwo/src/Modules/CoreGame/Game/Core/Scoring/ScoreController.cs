@@ -29,7 +29,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Scoring
             Initialize(scoreSettings, context);
         }
 
-        public override ICommand<MainContext, MainContextIdentifier, BaseComponent> Initialize(object initSettings)
+        public override ICommand<MainContext, MainContextIdentifier, BaseComponent> Initialize(object initSettings = null)
         {
             if (ValidateIsInitialized(initSettings))
             {
@@ -43,7 +43,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Scoring
 
         protected override void Dispose(bool disposing)
         {
-            NotificationListeners.Remove(this);
+            Context.Remove(this);
             base.Dispose(disposing);
             comboController.Dispose();
         }

@@ -1,0 +1,4 @@
+namespace Priletro.Games.GameTwo.Modules.Ambassadors.Ui
+{
+    public delegate void SelectionChangedHandler(AmbassadorTypes ambassador);
+}

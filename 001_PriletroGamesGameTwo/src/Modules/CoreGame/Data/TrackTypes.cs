@@ -1,0 +1,6 @@
+namespace Priletro.Games.GameTwo.Modules.CoreGame.Data
+{
+    public enum TrackTypes
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Environment
+{
+    public interface IEnvironment
+    {
+
+    }
+}

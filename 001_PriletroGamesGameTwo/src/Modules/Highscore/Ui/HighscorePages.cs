@@ -1,0 +1,10 @@
+namespace Priletro.Games.GameTwo.Modules.Highscore.Ui
+{
+    public enum HighscorePages
+    {
+        SelectionPage,
+        PersonalPage,
+        FriendsPage,
+        NationPage
+    }
+}

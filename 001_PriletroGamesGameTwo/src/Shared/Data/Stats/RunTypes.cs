@@ -1,0 +1,10 @@
+namespace Priletro.Games.GameTwo.Shared.Data.Stats
+{
+    public enum RunTypes
+    {
+        None,
+        Normal,
+        Training,
+        Tutorial
+    }
+}

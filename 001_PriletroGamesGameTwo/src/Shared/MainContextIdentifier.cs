@@ -1,0 +1,7 @@
+namespace Priletro.Games.GameTwo.Shared
+{
+    public enum MainContextIdentifier
+    {
+        Main
+    }
+}

@@ -1,0 +1,9 @@
+namespace Priletro.Games.GameTwo.Shared.Routing
+{
+    public interface IRoute
+    {
+        RouteTypes Type { get; }
+        object Data { get; }
+        IRouteTarget Source { get; }
+    }
+}

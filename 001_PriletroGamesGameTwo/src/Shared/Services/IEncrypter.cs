@@ -1,0 +1,7 @@
+namespace Priletro.Games.GameTwo.Shared.Services
+{
+    public interface IEncrypter
+    {
+        byte[] Encrypt(byte[] data);
+    }
+}

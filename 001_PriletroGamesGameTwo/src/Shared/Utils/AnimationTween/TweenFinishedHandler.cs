@@ -1,0 +1,4 @@
+namespace Priletro.Games.GameTwo.Shared.Utils.AnimationTween
+{
+    public delegate void TweenFinishedHandler();
+}
