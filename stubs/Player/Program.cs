@@ -32,6 +32,7 @@ static class Program
                 default: Console.Error.WriteLine($"unknown option {args[i]}"); return 2;
             }
         }
+        System.Reflection.Assembly.Load("GameTwo"); // the game's scripts, as the player loads them
         if (!Host.LoadScene(scene)) return 1;
 
         string line;

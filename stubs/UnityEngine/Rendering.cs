@@ -236,7 +236,7 @@ namespace UnityEngine
     {
         [SerializeField] AnimationClip[] clips = new AnimationClip[0];
         [NonSerialized] readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        public AnimationClip clip { get; set; }
+        public AnimationClip clip { get; set; } = new AnimationClip { name = "clip" }; // missing art: a blank clip
         public bool isPlaying => states.Values.Any(s => s.enabled);
 
         public AnimationState this[string name]

@@ -34,6 +34,7 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Mediators
 
         private void OnAnimationFinished(string name)
         {
+            if (name != Ui.ShowUiAnimation) return;
             Notify(new CommandNotification(this, NoteTypes.StartupModuleMacroCommand));
         }
 
