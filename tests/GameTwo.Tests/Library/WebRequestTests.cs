@@ -1,10 +1,6 @@
 using System;
-using System.IO;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using Xunit;
 using WebRequest = Tordedex.Library.Web.WebRequest;
 
@@ -15,29 +11,7 @@ namespace GameTwo.Tests.Library
         /// <summary>Answers GET with "pong", POST with its body in upper case, anything else with 404.</summary>
         private static string StartServer(HttpListener listener)
         {
-            var socket = new TcpListener(IPAddress.Loopback, 0);
-            socket.Start();
-            var port = ((IPEndPoint)socket.LocalEndpoint).Port;
-            socket.Stop();
-            var prefix = "http://127.0.0.1:" + port + "/";
-            listener.Prefixes.Add(prefix);
-            listener.Start();
-            Task.Run(() =>
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext ctx;
-                    try { ctx = listener.GetContext(); } catch (Exception) { return; }
-                    var request = ctx.Request;
-                    var body = new StreamReader(request.InputStream).ReadToEnd();
-                    var answer = request.Url.AbsolutePath != "/echo" ? "not here" : request.HttpMethod == "POST" ? body.ToUpperInvariant() : "pong";
-                    ctx.Response.StatusCode = request.Url.AbsolutePath == "/echo" ? 200 : 404;
-                    var bytes = Encoding.UTF8.GetBytes(answer);
-                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    ctx.Response.Close();
-                }
-            });
-            return prefix;
+            return Loopback.Start(listener, (request, body) => request.Url.AbsolutePath != "/echo" ? (404, "not here") : (200, request.HttpMethod == "POST" ? body.ToUpperInvariant() : "pong"));
         }
 
         private static (bool succeeded, WebRequest request) Send(string url, string method, string body)

@@ -1,0 +1,60 @@
+using System.IO;
+using System.Linq;
+using Priletro.Games.GameTwo.Shared;
+using Priletro.Games.GameTwo.Shared.Notifications;
+using Priletro.Games.GameTwo.Shared.Routing;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace GameTwo.Tests.Game
+{
+    [Collection("Engine")]
+    public class RouterTests
+    {
+        private const string Scene = @"[{'name':'Main','components':[{'type':'MainComponent'}]},
+ {'name':'RoutingTestUi','components':[{'type':'RoutingTestUi','TargetRouteType':'RoutingTest','LobbyTestUi':'@Lobby','SettingsTestUi':'@Help','GameResultTestUi':'@Result'}]},
+ {'name':'Lobby','active':false,'components':[{'type':'LobbyTestUi','TargetRouteType':'Lobby'}]},
+ {'name':'Help','active':false,'components':[{'type':'SettingsTestUi','TargetRouteType':'Help'}]},
+ {'name':'Result','active':false,'components':[{'type':'GameResultTestUi','TargetRouteType':'GameResult'}]}]";
+
+        private static string Shown()
+        {
+            Host.Frame(0.1f);
+            return string.Join(" ", new[] { "Lobby", "RoutingTestUi", "Result" }.Where(name => Host.Find(name) != null));
+        }
+
+        [Fact]
+        public void SwitchesWindowsOpensAndClosesAnOverlayAndGoesBackToTheDefaultThenQuits()
+        {
+            Host.Reset();
+            var resources = Host.ResourcesRoot;
+            Host.ResourcesRoot = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Scenes")).Parent.FullName;
+            File.WriteAllText(Path.Combine(Host.ResourcesRoot, "Scenes", "Routing.json"), Scene);
+            Host.LoadScene("Routing");
+            Directory.Delete(Host.ResourcesRoot, true);
+            Host.ResourcesRoot = resources;
+            var main = MainComponent.GetInstance();
+            main.enabled = false; // its Start would run the startup module, which is not part of this test
+            main.Notify(new CommandNotification(main, NoteTypes.InitializeRoutingTestModuleCommand));
+            var router = Router.GetInstance();
+            Route To(RouteTypes type) => new Route(null, type, null);
+
+            Assert.True(router.ExecuteDefaultRoute());
+            Assert.True(router.Execute(To(RouteTypes.RoutingTest)));
+            Assert.Equal("RoutingTestUi", Shown());
+
+            Assert.True(router.Execute(To(RouteTypes.GameResult)));
+            Assert.False(router.Execute(To(RouteTypes.Lobby)));
+            Assert.Equal("RoutingTestUi Result", Shown());
+            Assert.True(router.Execute(To(RouteTypes.Close)));
+            Assert.Equal("RoutingTestUi", Shown());
+
+            Assert.True(router.Execute(To(RouteTypes.Back)));
+            Assert.Equal("Lobby", Shown());
+            Assert.False(Host.QuitRequested);
+            Assert.False(router.Execute(To(RouteTypes.Back)));
+            Assert.True(Host.QuitRequested);
+            Assert.Equal("Lobby", Shown());
+        }
+    }
+}
