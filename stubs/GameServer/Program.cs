@@ -46,7 +46,6 @@ namespace GameServer
                 string path = ctx.Request.Path.Value ?? "/";
                 if (path.Contains("//")) ctx.Request.Path = new PathString(Regex.Replace(path, "/{2,}", "/"));
                 ctx.Response.Headers["X-Server-Version"] = settings.ServerVersion;
-                if (settings.ResponseDelayMs > 0) await Task.Delay(settings.ResponseDelayMs);
                 await next();
                 log?.LogInformation("{Method} {Path} -> {Status}", ctx.Request.Method, ctx.Request.PathBase + ctx.Request.Path, ctx.Response.StatusCode);
             });
@@ -242,7 +241,7 @@ namespace GameServer
         public readonly string ServerVersion, ClientId, ClientSecret, PackageName, GameName, MinClientVersion, GameUrl, GamePathBase;
         public readonly string EuroMatchesFile, PictureUrl;
         public readonly Guid GameUuid;
-        public readonly int AccessTokenSeconds, RefreshTokenSeconds, MaxContributionCount, ListSize, ResponseDelayMs;
+        public readonly int AccessTokenSeconds, RefreshTokenSeconds, MaxContributionCount, ListSize;
         public readonly double NationContributionFactor;
         public readonly Dictionary<string, (string Id, string Name)> FacebookUsers = new Dictionary<string, (string, string)>();
 
@@ -262,7 +261,6 @@ namespace GameServer
             MaxContributionCount = c.GetValue("MaxContributionCount", 10);
             NationContributionFactor = c.GetValue("NationContributionFactor", 1.0);
             ListSize = c.GetValue("ListSize", 50);
-            ResponseDelayMs = c.GetValue("ResponseDelayMs", 30);
             EuroMatchesFile = c["EuroMatchesFile"] ?? "euro-matches.json";
             PictureUrl = c["Facebook:PictureUrl"] ?? "";
             foreach (IConfigurationSection user in c.GetSection("Facebook:Users").GetChildren())

@@ -2,8 +2,10 @@
  * The MonoBehaviour of the Main scene that owns the app. On Awake it creates and initializes the
  * Main context, sets the Router's default route and hands the clock to the TimerFactory, and it
  * keeps itself across scene loads; a copy that comes with a reloaded Main scene removes itself.
- * Start sends MainComponentInitialized, which starts the startup module. Every frame it runs the
- * actions queued through Synchronize and raises HardBackButtonClicked for the Android back key.
+ * Start sends its StartNote: MainComponentInitialized, which starts the startup module, unless the
+ * scene names another (InitializeRoutingTestModuleCommand for the routing test). Every frame it runs the
+ * actions queued through Synchronize and hands the Android back key to the HardBackButtonClicked
+ * handler added last: the screen on top (an overlay, not the screen beneath it that stays on).
  */
 using System;
 using Priletro.Games.GameTwo.Shared.Base;
@@ -29,6 +31,11 @@ namespace Priletro.Games.GameTwo.Shared
         /// The route that Back falls back to and that follows the startup.
         /// </summary>
         public RouteTypes DefaultRoute = RouteTypes.Lobby;
+
+        /// <summary>
+        /// The note Start sends.
+        /// </summary>
+        public NoteTypes StartNote = NoteTypes.MainComponentInitialized;
 
         public event Action HardBackButtonClicked;
 
@@ -84,7 +91,7 @@ namespace Priletro.Games.GameTwo.Shared
                 return;
             }
 
-            Notify(new CommandNotification(this, NoteTypes.MainComponentInitialized));
+            Notify(new CommandNotification(this, StartNote));
         }
 
         protected virtual void Update()
@@ -101,7 +108,8 @@ namespace Priletro.Games.GameTwo.Shared
                 var handler = HardBackButtonClicked;
                 if (handler != null)
                 {
-                    handler();
+                    var handlers = handler.GetInvocationList();
+                    ((Action)handlers[handlers.Length - 1])();
                 }
             }
         }
