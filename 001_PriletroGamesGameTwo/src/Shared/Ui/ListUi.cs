@@ -7,7 +7,8 @@ using UnityEngine.UI;
 namespace Priletro.Games.GameTwo.Shared.Ui
 {
     /// <summary>
-    /// A scrolling list with one item per entry of its DataProvider, each a copy of ItemPrefab.
+    /// A scrolling list with one item per entry of its DataProvider, each a copy of ItemPrefab. Once
+    /// initialized, it builds its items when it is given a DataProvider.
     /// </summary>
     public abstract class ListUi<TItem, TData> : BaseUi
         where TItem : ListItemUi<TData>
@@ -18,7 +19,13 @@ namespace Priletro.Games.GameTwo.Shared.Ui
 
         private readonly List<TItem> _items = new List<TItem>();
 
-        public IListDataProvider<TData> DataProvider { get; set; }
+        private IListDataProvider<TData> _dataProvider;
+
+        public IListDataProvider<TData> DataProvider
+        {
+            get { return _dataProvider; }
+            set { _dataProvider = value; if (IsInitialized) UpdateUi(); }
+        }
 
         /// <summary>
         /// Builds the items anew from the DataProvider.
@@ -52,9 +59,9 @@ namespace Priletro.Games.GameTwo.Shared.Ui
         {
             TItem item = Instantiate(ItemPrefab);
             item.transform.SetParent(ScrollRect.content, false);
-            item.Initialize(Context);
             item.Data = itemData;
             item.Index = idx;
+            item.Initialize(Context);
             item.gameObject.SetActive(true);
             item.UpdateUi();
 
