@@ -119,7 +119,7 @@ namespace UnityEngine.StandIn
                     case InputField input: parts.Add($"[input \"{input.text}\"{state}]"); break;
                 }
             }
-            var at = go.transform.position; // where a moved UI element stands (e.g. a scrolling ticker)
+            var at = go.transform.localPosition; // where a moved UI element stands (e.g. a scrolling ticker)
             if (go.transform is RectTransform && (at.x != 0 || at.y != 0)) parts.Add(string.Format(CultureInfo.InvariantCulture, "@({0:0},{1:0})", at.x, at.y));
             if (parts.Count > 0) sb.AppendLine(PathOf(go) + " " + string.Join(" ", parts));
             foreach (var child in go.transform.children.ToArray()) Describe(child.gameObject, sb);
