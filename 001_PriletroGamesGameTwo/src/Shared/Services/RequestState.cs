@@ -3,7 +3,8 @@
  * handlers, AddRequestStateListener adds a listener that hears every event; all of them return
  * the state, so a request is set up and sent in one chain, and handlers may still be added after
  * Send. The request's events come on a worker thread: they are handed to the Main context's
- * Synchronize, so the handlers and listeners run on the main thread.
+ * Synchronize, so the handlers and listeners run on the main thread. A request sent with the
+ * bearer token first sends RefreshLoginTokenCommand, which refreshes a token that will expire soon.
  */
 using System;
 using System.Collections.Generic;
@@ -46,6 +47,9 @@ namespace Priletro.Games.GameTwo.Shared.Services
 
         public RequestState Send()
         {
+            if ((Request.Headers["Authorization"] ?? "").StartsWith("Bearer"))
+                MainContext.GetInstance(MainContextIdentifier.Main).Notify(new Notifications.CommandNotification(this, NoteTypes.RefreshLoginTokenCommand));
+
             Request.Send();
 
             var handler = AfterSend;

@@ -76,7 +76,7 @@ namespace Priletro.Games.GameTwo.Modules.Ambassadors.Mediators
                 ? replaySeedContainer.ModuleRange
                 : TrackGenerator.GetInstance().Configuration.Tracks.Count;
 
-            Ui.ViewModel.Ambassador = replaySeedContainer != null
+            Ui.ViewModel.Ambassador = Shared.Data.Stats.GameStats.Instance.Ambassador = replaySeedContainer != null
                 ? (AmbassadorTypes)replaySeedContainer.Ambassador
                 : Context.GetProxy<AmbassadorsProxy>().LoadAmbassador();
 
@@ -111,6 +111,7 @@ namespace Priletro.Games.GameTwo.Modules.Ambassadors.Mediators
         private void OnSelectionChanged(AmbassadorTypes ambassador)
         {
             Context.GetProxy<AmbassadorsProxy>().SaveAmbassador(ambassador);
+            Ui.ViewModel.Ambassador = ambassador;
 
             // update ambassador gamestat
             Notify(new DelegateNotification(this, NoteTypes.AmbassadorChanged, ambassador));

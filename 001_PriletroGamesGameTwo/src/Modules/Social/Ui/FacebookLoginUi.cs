@@ -100,7 +100,10 @@ namespace Priletro.Games.GameTwo.Modules.Social.Ui
             LoginResultPage.FacebookSuccesseded();
 
 			LoginResultPage.ProfileName.text = FacebookProfileDataModel.Name;
-			LoginResultPage.ProfileImage.sprite = FacebookProfileDataModel.ImageSprite;
+			if ( null != FacebookProfileDataModel.ImageSprite )
+			{
+				LoginResultPage.ProfileImage.sprite = FacebookProfileDataModel.ImageSprite;
+			}
 
             LoginResultPage.ProfileNationImage.sprite = MainCanvas.GetNationFlagSprite(FacebookProfileDataModel.Nation);
 		}
