@@ -1,7 +1,8 @@
 /*
  * The root canvas of the Main scene. It holds every window, each one known by the route it
  * represents, the flag sprites of the nations, and loads images from the web for list items.
- * The static members use the canvas that awoke last.
+ * It lives below the MainComponent and is kept across scene loads with it; the static members use
+ * the first canvas that awoke, not the copy that comes with a reloaded Main scene and is removed.
  */
 using System;
 using System.Collections;
@@ -21,7 +22,7 @@ namespace Priletro.Games.GameTwo.Shared
 
         protected virtual void Awake()
         {
-            _instance = this;
+            if (_instance == null) _instance = this;
         }
 
         /// <summary>

@@ -80,9 +80,10 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Mediators
 
         public override bool On(RouteEventArgs routeEvent)
         {
+            Ui.PlayTime = TimeSpan.FromSeconds(GameStats.Instance.Score.Duration).ToString(@"m\:ss");
             bool result = base.On(routeEvent);
             
-            if (RunTypes.None == GameStats.Instance.RunType && !IsOffline)
+            if (RunTypes.Normal == GameStats.Instance.RunType && !IsOffline)
             {
                 _dataModel = Context.GetProxy<CoreGameProxy>().GetHighscoreDataModel();
                 Context.GetProxy<BackendProxy>().CreateHighscore(_dataModel);
@@ -129,7 +130,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Mediators
             Synchronize(() =>
             {
                 Ui.UpdateNationContribution(_dataModel.NationContribution,
-                    (_dataModel.Score == 0) ? 0 : (_dataModel.NationContribution / _dataModel.Score));
+                    (_dataModel.Score == 0) ? 0 : ((float)_dataModel.NationContribution / _dataModel.Score));
                 Ui.NationContributionUi.LimitReached(_dataModel.NationContributionLimitReached,
                     _dataModel.MaxContributionCount);
             });

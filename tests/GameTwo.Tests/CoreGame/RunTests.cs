@@ -1,0 +1,261 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core;
+using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Environment;
+using Priletro.Games.GameTwo.Modules.CoreGame.Proxies;
+using Priletro.Games.GameTwo.Shared;
+using Priletro.Games.GameTwo.Shared.Data.Stats;
+using Priletro.Games.GameTwo.Shared.Routing;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace GameTwo.Tests.CoreGame
+{
+    /// <summary>Runs of the Game scene, started as the player starts them, against a small backend.</summary>
+    [Collection("Engine")]
+    public class RunTests : IDisposable
+    {
+        private readonly HttpListener _server = new HttpListener();
+        private readonly string _prefs = Path.GetTempFileName();
+        private readonly List<string> _puts = new List<string>(), _ids = new List<string>();
+        private string _url, _state;
+
+        public RunTests() => Host.LogWritten += Listen;
+        public void Dispose() { Host.LogWritten -= Listen; _server.Close(); Host.EchoLog = true; }
+
+        private void Listen(LogType type, string m)
+        {
+            if (m.Contains("--> <b>")) _state = m.Split("--> <b>")[1].Split('<')[0];
+            if (m.StartsWith("generated ids")) _ids.Add(m);
+        }
+
+        private static GameController Game => UnityEngine.Object.FindObjectOfType<GameController>();
+        private static Transform Ball => Host.Find("Ball").transform;
+        private static RouteTypes? Active => Router.GetInstance().ActiveRouteTarget?.RouteType;
+        private static void Clear(Type t) => t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
+        private void Until(Func<bool> done, float seconds = 30)
+        {
+            for (var end = DateTime.UtcNow.AddSeconds(seconds); !done(); System.Threading.Thread.Sleep(1))
+            {
+                Assert.True(DateTime.UtcNow < end, "timed out in state " + _state);
+                Host.Frame(1 / 30f);
+            }
+        }
+        private static void Run(float seconds) { for (var i = 0; i < seconds * 30; i++) Host.Frame(1 / 30f); }
+
+        /// <summary>Starts the program; a later start goes from the lobby through the scene loader into a run.</summary>
+        private void Boot(bool firstStart = false, Action beforeRun = null)
+        {
+            Host.Reset(); Clear(typeof(Router)); Clear(typeof(TrackGenerator)); GameStats.ClearInstance();
+            _state = null;
+            Host.EchoLog = false;
+            File.WriteAllText(_prefs, firstStart ? "{}" : "{\"IsFirstLogin\": -1}");
+            Host.PlayerPrefsPath = _prefs;
+            Host.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+            Host.LoadScene("Main");
+            UnityEngine.Object.DontDestroyOnLoad(Host.Find("MainCanvas")); // the canvas outlives the scene change
+            if (_url == null) Serve();
+            MainComponent.GetInstance().ProjectInformation.URL = _url;
+            if (!firstStart)
+            {
+                Until(() => Active == RouteTypes.Lobby);
+                beforeRun?.Invoke();
+                Router.GetInstance().Execute(new Route(null, RouteTypes.SceneLoader, "Game"));
+            }
+            Until(() => _state == (firstStart ? "TutorialStart" : "Starting"));
+        }
+
+        private void Start()
+        {
+            Boot();
+            Assert.Contains("\"Hold to start\"", Host.DescribeScreen());
+            Host.Press(360, 200);
+            Until(() => _state == "Running");
+        }
+
+        private void Serve()
+        {
+            var socket = new TcpListener(IPAddress.Loopback, 0);
+            socket.Start();
+            _url = "http://127.0.0.1:" + ((IPEndPoint)socket.LocalEndpoint).Port;
+            socket.Stop();
+            _server.Prefixes.Add(_url + "/");
+            _server.Start();
+            Task.Run(() =>
+            {
+                for (HttpListenerContext c; _server.IsListening;)
+                {
+                    try { c = _server.GetContext(); } catch (Exception) { return; }
+                    var path = c.Request.Url.AbsolutePath;
+                    var text = new StreamReader(c.Request.InputStream).ReadToEnd();
+                    if (c.Request.HttpMethod == "PUT") lock (_puts) _puts.Add(text);
+                    else if (path.EndsWith("/highscore/")) { c.Response.StatusCode = 201; c.Response.AddHeader("Location", _url + path + Guid.NewGuid()); }
+                    else text = path.EndsWith("/register") ? "{\"accountUser\":\"u\",\"accountPassword\":\"p\",\"game\":{\"uuid\":\"5d1c7a52-3b8e-4c43-9a51-6f0e2f0b7a11\",\"minClientVersion\":\"1.0.0\",\"url\":\"" + _url + "\"}}"
+                        : path.EndsWith("/token") ? "{\"access_token\":\"t\",\"token_type\":\"bearer\",\"expires_in\":3600}"
+                        : path.EndsWith("/welcome") ? "{\"euroMatches\":{\"matches\":[]},\"nationHighscore\":{\"scores\":[]}}" : null;
+                    if (text == null) { c.Response.StatusCode = path.EndsWith("/ping") ? 200 : 404; text = "{}"; }
+                    var bytes = Encoding.UTF8.GetBytes(text);
+                    c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    c.Response.Close();
+                }
+            });
+        }
+
+        private void Spawn(string pickup, float ahead) =>
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Pickups/" + pickup), Ball.position + new Vector3(0, 0, ahead), Quaternion.identity);
+
+        [Fact]
+        public void HoldingStartsACountdownThenTheBallRollsOnAndTracksAreGeneratedAhead()
+        {
+            Boot();
+            Host.Press(360, 200);
+            Run(1);
+            Assert.Equal("Starting", _state);
+            Assert.Contains("TimerText \"", Host.DescribeScreen());
+            Until(() => _state == "Running");
+            Run(3);
+            Assert.InRange(Ball.position.z, 80, 110);
+            Assert.Contains(Host.Find("Tracks").GetComponentsInChildren<Track>(), t => t.name == "Spawned-Track-1");
+        }
+
+        [Fact]
+        public void TheBallFollowsTheFingerAndJumpsOnRelease()
+        {
+            Start();
+            Host.Move(60, 200);
+            Run(1);
+            Assert.True(Ball.position.x < -2);
+            Host.Move(660, 200);
+            Run(1);
+            Assert.True(Ball.position.x > 2);
+            Host.Release();
+            Run(0.3f);
+            Assert.True(Ball.position.y > 1);
+        }
+
+        [Fact]
+        public void CoinsAndPowerUpsRaiseTheScoreTheLivesAndTheMultipliers()
+        {
+            Start();
+            Run(3);
+            Assert.True(GameStats.Instance.Score.Coins > 0);
+            Spawn("ExtraLife", 3); Spawn("ScoreMultiplier", 5); Spawn("CountryCoin", 7); Spawn("Magnet", 9);
+            Run(0.6f);
+            var score = GameStats.Instance.Score;
+            Assert.Equal((4, 1.5f, 1, 2), (Game.Lives, score.CountryBorderMultiplier, (int)score.CountryCoinCount, score.PowerUpCount));
+            Assert.True(Host.Find("Ball/MagnetBall").activeSelf);
+        }
+
+        [Fact]
+        public void CrossingABorderSpeedsTheGameUpAndRaisesTheMultiplier()
+        {
+            Start();
+            Ball.position = new Vector3(0, 0.5f, 525);
+            Host.Frame(1 / 30f);
+            Assert.Equal((1.05f, 1.5f, 1), (Time.timeScale, GameStats.Instance.Score.CountryBorderMultiplier, GameStats.Instance.Score.CountryBordersCrossed));
+        }
+
+        [Fact]
+        public void FallingBehindTheCameraLosesALifeAndTheBallRespawns()
+        {
+            Start();
+            Ball.position = new Vector3(0, -3, Camera.main.transform.position.z);
+            Host.Frame(1 / 30f);
+            Assert.Equal(("Respawning", 2), (_state, Game.Lives));
+            Assert.NotNull(Host.Find("Tracks/RESPAWN-Track"));
+            Until(() => _state == "Running");
+            Assert.True(Ball.position.z > Camera.main.transform.position.z);
+        }
+
+        [Fact]
+        public void PauseStopsTimeAndResumeCountsDownAndGoesOn()
+        {
+            Start();
+            Assert.Null(Host.Click("PauseButton"));
+            Run(1);
+            Assert.Equal(("Paused", 0f), (_state, Time.timeScale));
+            Assert.Null(Host.Click("ResumeButton"));
+            Until(() => _state == "Running");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(Ball.GetComponent<Rigidbody>().velocity.z > 20);
+        }
+
+        [Fact]
+        public void RestartBeginsAgainAndCancelReturnsToTheLobby()
+        {
+            Start();
+            Run(2);
+            Host.Click("PauseButton");
+            Host.Click("RestartButton");
+            Run(0.1f);
+            Assert.Equal(("Starting", 0), (_state, GameStats.Instance.Score.Distance));
+            Until(() => _state == "Running");
+            Host.Click("PauseButton");
+            Host.Click("CancelButton");
+            Until(() => Active == RouteTypes.Lobby);
+            Assert.Null(Game);
+        }
+
+        [Fact]
+        public void LosingAllLivesShowsTheResultAndSubmitsTheScore()
+        {
+            Start();
+            Run(3);
+            for (var lives = 3; lives > 0; lives--)
+            {
+                Until(() => _state == "Running");
+                Ball.position = new Vector3(0, -3, Camera.main.transform.position.z);
+                Run(0.1f);
+            }
+            Until(() => Active == RouteTypes.GameResult);
+            Until(() => _puts.Count > 0);
+            var score = GameStats.Instance.Score.FinalScore;
+            Assert.True(score > 0);
+            Assert.Contains("\"score\":" + score, _puts[0]);
+            Until(() => Host.Click("ContinueButton") == null);
+            Run(0.1f);
+            Assert.Equal(("Starting", 0), (_state, GameStats.Instance.Score.FinalScore));
+        }
+
+        [Fact]
+        public void AFirstStartPlaysTheTutorialToItsEnd()
+        {
+            Boot(firstStart: true);
+            Run(0.1f);
+            Host.Click("NextButton");
+            Host.Click("NextButton");
+            Host.Click("Pages");
+            Assert.Equal("Starting", _state);
+            Host.Press(360, 200);
+            Until(() => _state == "TutorialEnd");
+            Until(() => Active == RouteTypes.GameResult);
+            Until(() => Host.Click("EndTutorialButton") == null);
+            Assert.Equal(RouteTypes.FacebookLogin, Active);
+            Assert.Contains("\"IsFirstLogin\": -1", File.ReadAllText(_prefs));
+        }
+
+        [Fact]
+        public void TheSameSeedGivesTheSameTrackOrderAndATrainingRunTakesItsTrackList()
+        {
+            Boot(beforeRun: () => MainComponent.GetInstance().Context.GetProxy<CoreGameProxy>().Seed = 42);
+            Host.Press(360, 200);
+            Until(() => _state == "Running");
+            Host.Click("PauseButton");
+            Host.Click("RestartButton");
+            Assert.Equal(_ids[0], _ids.Last());
+            var first = new[] { "Coins", "Gap", "Blocks" }[_ids[0][15] - '0'];
+            Assert.Equal(first, Host.Find("Tracks/Spawned-Track-0").GetComponent<Track>().PrefabName);
+            Boot(beforeRun: () => { GameStats.Instance.RunType = RunTypes.Training; GameStats.Instance.TrackListId = 1; });
+            Assert.Equal("Blocks", Host.Find("Tracks/Spawned-Track-0").GetComponent<Track>().PrefabName);
+        }
+    }
+}
