@@ -16,6 +16,7 @@ using Priletro.Games.GameTwo.Shared.Routing;
 using UnityEngine.StandIn;
 using Xunit;
 
+using static GameTwo.Tests.MainScene;
 namespace GameTwo.Tests.Ambassadors
 {
     /// <summary>The Main scene against a small backend, on the Ambassadors screen.</summary>
@@ -30,17 +31,11 @@ namespace GameTwo.Tests.Ambassadors
 
         public void Dispose() { _server.Close(); Host.EchoLog = true; ResetRouter(); }
 
-        private static RouteTypes? Active => Router.GetInstance().ActiveRouteTarget?.RouteType;
-        private static void ResetRouter() => typeof(Router).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
         private void Start()
         {
-            Host.Reset();
-            ResetRouter();
             Host.EchoLog = false;
-            Host.PlayerPrefsPath = _prefs;
-            Host.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
-            Host.LoadScene("Main");
+            Load(_prefs, prefs: null);
             _url ??= Loopback.Start(_server, (request, body) => request.Url.AbsolutePath switch
             {
                 "/v1/auth/ping" => (200, "{}"),

@@ -17,6 +17,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
+using static GameTwo.Tests.MainScene;
 namespace GameTwo.Tests.CoreGame
 {
     /// <summary>Runs of the Game scene, started as the player starts them, against a small backend.</summary>
@@ -39,7 +40,6 @@ namespace GameTwo.Tests.CoreGame
 
         private static GameController Game => UnityEngine.Object.FindObjectOfType<GameController>();
         private static Transform Ball => Host.Find("Ball").transform;
-        private static RouteTypes? Active => Router.GetInstance().ActiveRouteTarget?.RouteType;
         private static void Clear(Type t) => t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
         private void Until(Func<bool> done, float seconds = 30)
@@ -55,14 +55,10 @@ namespace GameTwo.Tests.CoreGame
         /// <summary>Starts the program; a later start goes from the lobby through the scene loader into a run.</summary>
         private void Boot(bool firstStart = false, Action beforeRun = null)
         {
-            Host.Reset(); Clear(typeof(Router)); Clear(typeof(TrackGenerator)); GameStats.ClearInstance();
+            Clear(typeof(TrackGenerator)); GameStats.ClearInstance();
             _state = null;
             Host.EchoLog = false;
-            File.WriteAllText(_prefs, firstStart ? "{}" : "{\"IsFirstLogin\": -1}");
-            Host.PlayerPrefsPath = _prefs;
-            Host.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
-            Host.LoadScene("Main");
-            UnityEngine.Object.DontDestroyOnLoad(Host.Find("MainCanvas")); // the canvas outlives the scene change
+            if (firstStart) Load(_prefs, "{}"); else Load(_prefs);
             if (_url == null) Serve();
             MainComponent.GetInstance().ProjectInformation.URL = _url;
             if (!firstStart)

@@ -9,6 +9,7 @@ using Priletro.Games.GameTwo.Shared.Routing;
 using UnityEngine.StandIn;
 using Xunit;
 
+using static GameTwo.Tests.MainScene;
 namespace GameTwo.Tests.Highscore
 {
     /// <summary>The Highscore screen of the Main scene against a small backend with fixed lists (J15).</summary>
@@ -115,13 +116,7 @@ namespace GameTwo.Tests.Highscore
         {
             FB.LogOut();
             Environment.SetEnvironmentVariable("FB_STANDIN_LOGGED_IN", facebook ? "1" : null);
-            Host.Reset();
-            ResetRouter();
-            var prefs = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllText(prefs, "{\"IsFirstLogin\": -1}");
-            Host.PlayerPrefsPath = prefs;
-            Host.ResourcesRoot = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
-            Host.LoadScene("Main");
+            Load(System.IO.Path.GetTempFileName());
             MainComponent.GetInstance().ProjectInformation.URL = url ?? _prefix;
             Until(() => url == null ? Active == RouteTypes.Welcome : Screen.Contains("OfflineOverlayUi/OkButton"));
             if (url == null) Host.Click("WelcomeUi/CloseButton");
@@ -129,10 +124,6 @@ namespace GameTwo.Tests.Highscore
         }
 
         private static string Screen => Host.DescribeScreen();
-
-        private static RouteTypes? Active => Router.GetInstance().ActiveRouteTarget?.RouteType;
-
-        private static void ResetRouter() => typeof(Router).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
         private static void Until(Func<bool> done)
         {

@@ -16,6 +16,7 @@ using Tordedex.Library.Utils;
 using UnityEngine.StandIn;
 using Xunit;
 
+using static GameTwo.Tests.MainScene;
 namespace GameTwo.Tests.Lobby
 {
     /// <summary>The real Main scene started against a small backend (server version 9.9) up to the welcome overlay on the lobby.</summary>
@@ -31,15 +32,9 @@ namespace GameTwo.Tests.Lobby
 
         public LobbyScreensTests()
         {
-            Host.Reset();
-            ResetRouter();
             Host.EchoLog = false;
             Host.LogWritten += OnLog;
-            var prefs = Path.GetTempFileName();
-            File.WriteAllText(prefs, "{\"IsFirstLogin\": -1}"); // a later start: the lobby, not the tutorial
-            Host.PlayerPrefsPath = prefs;
-            Host.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
-            Host.LoadScene("Main");
+            Load(Path.GetTempFileName()); // a later start: the lobby, not the tutorial
             MainComponent.GetInstance().ProjectInformation.URL = Serve();
             RunUntil(() => Active == RouteTypes.Welcome);
         }
@@ -140,9 +135,7 @@ namespace GameTwo.Tests.Lobby
             Assert.True(Host.QuitRequested);
         }
 
-        private static RouteTypes? Active => Router.GetInstance().ActiveRouteTarget?.RouteType;
 
-        private static void ResetRouter() => typeof(Router).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
         private void OnLog(UnityEngine.LogType type, string message) { lock (_log) _log.Add(message); }
 

@@ -13,6 +13,7 @@ using Priletro.Games.GameTwo.Shared.Routing;
 using UnityEngine.StandIn;
 using Xunit;
 
+using static GameTwo.Tests.MainScene;
 namespace GameTwo.Tests.Social
 {
     /// <summary>The Main scene against a small backend that keeps one Facebook link (J4, J14, J16, J17, J21).</summary>
@@ -140,13 +141,7 @@ namespace GameTwo.Tests.Social
         {
             FB.LogOut();
             Environment.SetEnvironmentVariable("FB_STANDIN_LOGGED_IN", facebookSession ? "1" : null);
-            Host.Reset();
-            ResetRouter();
-            var prefs = Path.GetTempFileName();
-            File.WriteAllText(prefs, "{\"IsFirstLogin\": -1}");
-            Host.PlayerPrefsPath = prefs;
-            Host.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
-            Host.LoadScene("Main");
+            Load(Path.GetTempFileName());
             MainComponent.GetInstance().ProjectInformation.URL = _prefix;
             RunUntil(() => Active == RouteTypes.Welcome);
         }
@@ -163,10 +158,6 @@ namespace GameTwo.Tests.Social
 
         private static T Proxy<T>() where T : Tordedex.Oase.Proxies.IProxy<MainContext, MainContextIdentifier, Priletro.Games.GameTwo.Shared.Base.BaseComponent>
             => MainComponent.GetInstance().Context.GetProxy<T>();
-
-        private static RouteTypes? Active => Router.GetInstance().ActiveRouteTarget?.RouteType;
-
-        private static void ResetRouter() => typeof(Router).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
         private void OnLog(UnityEngine.LogType type, string message) { lock (_log) _log.Add(message); }
 
