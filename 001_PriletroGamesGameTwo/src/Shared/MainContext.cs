@@ -5,9 +5,7 @@
  * creates the Main one. ServiceFailedHandler is the default failed handler of every backend request.
  */
 using System.Collections.Generic;
-using System.Net;
 using Priletro.Games.GameTwo.Shared.Base;
-using Priletro.Games.GameTwo.Shared.Notifications;
 using Priletro.Games.GameTwo.Shared.Services;
 using Tordedex.Library.Web;
 using Tordedex.Oase.Core;
@@ -32,18 +30,14 @@ namespace Priletro.Games.GameTwo.Shared
         }
 
         /// <summary>
-        /// Logs the failed request; an expired authorization asks for a token refresh.
+        /// Logs the failed request. A token that will expire soon is refreshed before a request goes
+        /// out (RequestState.Send), not after it failed.
         /// </summary>
         public void ServiceFailedHandler(RequestState requestState, WebRequestEventArgs eventArgs)
         {
             Debug.LogError("MainContext.ServiceFailedHandler( requestId: '" + requestState.RequestId + "' ) " +
                 "Status: " + eventArgs.Response.HttpStatus + "; " +
                 "Message: " + eventArgs.Response.Message);
-
-            if (eventArgs.Response.HttpStatus == HttpStatusCode.Unauthorized)
-            {
-                Notify(new CommandNotification(this, NoteTypes.RefreshLoginTokenCommand));
-            }
         }
     }
 }
