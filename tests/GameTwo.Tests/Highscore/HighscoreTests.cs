@@ -78,10 +78,16 @@ namespace GameTwo.Tests.Highscore
         {
             Open(facebook: false, url: "http://127.0.0.1:1");
             Host.Click("OfflineOverlayUi/OkButton");
+            var exceptions = 0;
+            Action<UnityEngine.LogType, string> count = (type, _) => exceptions += type == UnityEngine.LogType.Exception ? 1 : 0;
+            Host.LogWritten += count;
             Host.Click("HighscoreButton");
             Assert.Equal(RouteTypes.Highscore, Active);
             Host.Click("OfflineOverlayUi/OkButton");
+            Host.LogWritten -= count;
             Assert.Equal(RouteTypes.Lobby, Active);
+            Assert.Equal(0, exceptions);
+            Until(() => !Screen.Contains("HighscoreSelectionUi"));
         }
 
         [Fact]

@@ -60,11 +60,13 @@ namespace Priletro.Games.GameTwo.Modules.Highscore.Mediators
 			{
 				OfflineOverlayUi.ShowMessageBox(result => ExecuteRoute(RouteTypes.Back));
 			}
+			else
+			{
+				Context.GetProxy<Shared.Proxies.BackendProxy>().LoadNationHighscore();
+				Ui.TopNationsUi.Loading();
+			}
 
 			MainComponent.GetInstance().HardBackButtonClicked += Ui.OnHardBackButtonClicked;
-
-			Context.GetProxy<Shared.Proxies.BackendProxy>().LoadNationHighscore();
-			Ui.TopNationsUi.Loading();
 
 			return ret;
 		}
