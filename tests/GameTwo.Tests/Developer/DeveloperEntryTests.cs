@@ -51,6 +51,11 @@ namespace GameTwo.Tests.Developer
             Run(0.1f);
             Assert.Contains("RoutingTestModule.Start()", _log);
 
+            Host.Click("CloseButton");
+            Run(0.1f);
+            Assert.True(Shown("RoutingTestUi/Title"));
+            Assert.DoesNotContain(_log, line => line.Contains("Exception"));
+
             Host.Click("LobbyButton");
             Run(0.1f);
             Host.Click("SettingsButton");

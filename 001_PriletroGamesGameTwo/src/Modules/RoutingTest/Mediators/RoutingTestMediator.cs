@@ -53,6 +53,7 @@ namespace Priletro.Games.GameTwo.Modules.RoutingTest.Mediators
             this.Context.GetMediator<LobbyTestMediator>("LobbyTestMediator", this.Ui.LobbyTestUi).Initialize(this.InitSettings);
             this.Context.GetMediator<SettingsTestMediator>("SettingsTestMediator", this.Ui.SettingsTestUi).Initialize(this.InitSettings);
             this.Context.GetMediator<GameResultTestMediator>("GameResultTestMediator", this.Ui.GameResultTestUi).Initialize(this.InitSettings);
+            this.ExecuteRoute(this.RouteType);
 
             return this;
         }
