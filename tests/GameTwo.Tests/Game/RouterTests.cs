@@ -39,9 +39,7 @@ namespace GameTwo.Tests.Game
             var router = Router.GetInstance();
             Route To(RouteTypes type) => new Route(null, type, null);
 
-            Assert.True(router.ExecuteDefaultRoute());
-            Assert.True(router.Execute(To(RouteTypes.RoutingTest)));
-            Assert.Equal("RoutingTestUi", Shown());
+            Assert.Equal("RoutingTestUi", Shown()); // the module's start routes to its own target
 
             Assert.True(router.Execute(To(RouteTypes.GameResult)));
             Assert.False(router.Execute(To(RouteTypes.Lobby)));

@@ -97,7 +97,12 @@ namespace GameTwo.Tests.Highscore
             Open(facebook: false);
             Host.Click("PersonalHighscoreButton");
             Until(() => Screen.Contains("ReplaySeedButton"));
+            var replays = 0;
+            Action<UnityEngine.LogType, string> count = (_, line) => replays += line.StartsWith("Replay Seed") ? 1 : 0;
+            Host.LogWritten += count;
             Host.Click("ReplaySeedButton");
+            Host.LogWritten -= count;
+            Assert.Equal(1, replays);
             Assert.Equal(RouteTypes.Ambassadors, Active);
             Assert.Equal(4711L, MainComponent.GetInstance().Context.GetProxy<CoreGameProxy>().Seed);
         }

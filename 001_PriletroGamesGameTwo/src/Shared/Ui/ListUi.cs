@@ -63,7 +63,6 @@ namespace Priletro.Games.GameTwo.Shared.Ui
             item.Index = idx;
             item.Initialize(Context);
             item.gameObject.SetActive(true);
-            item.UpdateUi();
 
             return item;
         }
