@@ -63,14 +63,6 @@ namespace UnityEngine.SceneManagement
             : new Scene { handle = handle, _name = loaded.TryGetValue(handle, out var n) ? n : "" };
 
         public static Scene GetActiveScene() => SceneOf(activeHandle);
-        public static Scene GetSceneByName(string name) =>
-            loaded.Where(p => p.Value == name).Select(p => SceneOf(p.Key)).FirstOrDefault();
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.IsValid()) return false;
-            activeHandle = scene.handle;
-            return true;
-        }
 
         /// <summary>The scene is built at the start of the next frame.</summary>
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);

@@ -32,8 +32,6 @@ namespace UnityEngine.StandIn
         /// <summary>PlayerPrefs file (default: UNITY_PLAYERPREFS, else local app data/UnityStandIn/PlayerPrefs.json).</summary>
         public static string PlayerPrefsPath { get => PlayerPrefs.FilePath; set { PlayerPrefs.path = value; PlayerPrefs.Reload(); } }
         public static bool QuitRequested => Application.quitRequested;
-        /// <summary>What EventSystem.IsPointerOverGameObject answers.</summary>
-        public static bool PointerOverUi { get => EventSystem.pointerOverUi; set => EventSystem.pointerOverUi = value; }
 
         public static void SetScreen(int width, int height, float dpi) { Screen.width = width; Screen.height = height; Screen.dpi = dpi; }
 

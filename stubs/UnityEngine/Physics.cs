@@ -80,14 +80,13 @@ namespace UnityEngine
     {
         internal Collider _collider;
         internal ContactPoint[] _contacts;
-        internal Vector3 _impulse, _relativeVelocity;
+        internal Vector3 _impulse;
         public Collider collider => _collider;
         public GameObject gameObject => _collider?.gameObject;
         public Transform transform => _collider?.transform;
         public Rigidbody rigidbody => _collider?.attachedRigidbody;
         public ContactPoint[] contacts => _contacts;
         public Vector3 impulse => _impulse;
-        public Vector3 relativeVelocity => _relativeVelocity;
     }
 
     public struct RaycastHit
@@ -268,8 +267,8 @@ namespace UnityEngine
             var contact = new ContactPoint { _point = point, _normal = normal };
             float m = a.attachedRigidbody?.mass ?? 1f;
             var impulse = normal * (Math.Abs(Vector3.Dot(velocity, normal)) * m);
-            Send(a, "OnCollisionEnter", new Collision { _collider = b, _contacts = new[] { contact }, _impulse = impulse, _relativeVelocity = velocity });
-            Send(b, "OnCollisionEnter", new Collision { _collider = a, _contacts = new[] { new ContactPoint { _point = point, _normal = -normal } }, _impulse = impulse, _relativeVelocity = -velocity });
+            Send(a, "OnCollisionEnter", new Collision { _collider = b, _contacts = new[] { contact }, _impulse = impulse });
+            Send(b, "OnCollisionEnter", new Collision { _collider = a, _contacts = new[] { new ContactPoint { _point = point, _normal = -normal } }, _impulse = impulse });
         }
 
         // to the collider's object, and to its rigidbody's object when that is another one

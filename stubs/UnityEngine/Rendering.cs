@@ -11,7 +11,6 @@ namespace UnityEngine
         static readonly List<Camera> enabledCameras = new List<Camera>();
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
 
@@ -55,7 +54,6 @@ namespace UnityEngine
             var far = ViewportToWorldPoint(new Vector3(p.x, p.y, nearClipPlane + 1f));
             return new Ray(orthographic ? near : transform.position, far - near);
         }
-        public Ray ScreenPointToRay(Vector3 p) => ViewportPointToRay(new Vector3(p.x / Screen.width, p.y / Screen.height, 0));
 
         internal static void Reset() => enabledCameras.Clear();
     }

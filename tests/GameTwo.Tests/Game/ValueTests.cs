@@ -1,5 +1,4 @@
 using Priletro.Games.GameTwo.Shared.Data.Stats;
-using Priletro.Games.GameTwo.Shared.Utils.AnimationTween;
 using Priletro.Games.GameTwo.Shared.Utils.Security;
 using Xunit;
 
@@ -19,18 +18,6 @@ namespace GameTwo.Tests.Game
             score.CountryCoinCount++;
             Assert.Equal(2, (int)score.CountryCoinCount);
             Assert.Equal(100, score.BonusScore);
-        }
-    }
-
-    public class TweenEquationsTests
-    {
-        [Fact]
-        public void InQuadStartsAtStartIsAQuarterOnAtHalfTimeAndHoldsTheEnd()
-        {
-            Assert.Equal(10f, TweenEquations.ChangeFloat(0f, 10f, 30f, 2f, Ease.InQuad));
-            Assert.Equal(15f, TweenEquations.ChangeFloat(1f, 10f, 30f, 2f, Ease.InQuad));
-            Assert.Equal(30f, TweenEquations.ChangeFloat(2f, 10f, 30f, 2f, Ease.InQuad));
-            Assert.Equal(30f, TweenEquations.ChangeFloat(3f, 10f, 30f, 2f, Ease.InQuad));
         }
     }
 }

@@ -4,14 +4,5 @@
 /// </summary>
 public enum Ease
 {
-    Linear,
-    InQuad,
-    OutQuad,
-    InOutQuad,
-    InCubic,
-    OutCubic,
-    InOutCubic,
-    InSine,
-    OutSine,
-    InOutSine
+    Linear
 }
