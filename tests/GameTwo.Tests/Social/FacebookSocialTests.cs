@@ -23,7 +23,7 @@ namespace GameTwo.Tests.Social
         private readonly HttpListener _server = new HttpListener();
         private readonly List<string> _log = new List<string>(), _calls = new List<string>();
         private string _prefix, _nation; // _nation: the stored link, null = none
-        private int _noLinkStatus = 404;
+        private int _noLinkStatus = 404, _expiresIn = 3600;
 
         public FacebookSocialTests()
         {
@@ -110,15 +110,21 @@ namespace GameTwo.Tests.Social
                 && l.Contains("\"link_description\":\"I scored 12.345 points in GameTwo! Can you beat me?\""));
         }
 
-        [Fact]
-        public void ARequestWithAnExpiringTokenRefreshesItWithTheRefreshGrant()
+        [Theory]
+        [InlineData(3600, 60)]
+        [InlineData(30, 2)] // a life within the 5-minute margin: the fresh token is not refreshed at the start
+        public void ARequestWithAnExpiringTokenRefreshesItWithTheRefreshGrant(int expiresIn, int secondsLeft)
         {
+            _expiresIn = expiresIn;
             Start(facebookSession: false);
+            Assert.DoesNotContain(_calls, c => c.Contains("grant_type=refresh_token"));
             var token = Proxy<BackendProxy>().OAuthTokenDataModel;
-            token.Expiration = DateTime.UtcNow.AddMinutes(1);
+            token.Expiration = DateTime.UtcNow.AddSeconds(secondsLeft);
             Proxy<BackendProxy>().LoadFacebookConnect();
+            // made before the refresh answers: carries the current token and asks for no second refresh
+            Assert.Equal("Bearer t1", Proxy<BackendProxy>().LoadFacebookConnect().Request.Headers["Authorization"]);
             RunUntil(() => token.AccessToken == "t2");
-            Assert.Contains("POST /oauth/token grant_type=refresh_token&refresh_token=r1", _calls);
+            Assert.Single(_calls, c => c == "POST /oauth/token grant_type=refresh_token&refresh_token=r1");
             Assert.False(token.WillExpireSoon);
         }
 
@@ -132,7 +138,7 @@ namespace GameTwo.Tests.Social
                 "{'facebookId':'1','name':'Anna','nation':'de','profileImageUrl':'" + _prefix + "/pic'},{'facebookId':'2','name':'Ben','nation':'fr','profileImageUrl':'" + _prefix + "/pic'}]}").Replace('\'', '"'));
             string text = path == "/v1/auth/ping" ? "{}" :
                 path == "/v1/auth/register" ? "{'accountUser':'u1','accountPassword':'p1','game':{'uuid':'5d1c7a52-3b8e-4c43-9a51-6f0e2f0b7a11','url':'" + _prefix + "/game','minClientVersion':'1.0.0'}}" :
-                path == "/oauth/token" ? "{'access_token':'" + (body.Contains("refresh_token") ? "t2" : "t1") + "','token_type':'bearer','expires_in':3600,'refresh_token':'r1'}" :
+                path == "/oauth/token" ? "{'access_token':'" + (body.Contains("refresh_token") ? "t2" : "t1") + "','token_type':'bearer','expires_in':" + _expiresIn + ",'refresh_token':'r1'}" :
                 path == "/v1/gametwo/welcome" ? "{'euroMatches':{'matches':[{'date':'2016-07-10T21:00:00','teamHome':'pt','teamAway':'fr','scoreHome':1,'scoreAway':0}]},'nationHighscore':{'scores':[]}}" : null;
             return text == null ? (404, "{}") : (200, text.Replace('\'', '"'));
         }

@@ -18,6 +18,7 @@ namespace Priletro.Games.GameTwo.Shared.Data
         private string _tokenType;
         private string _refreshToken;
         private DateTime _expiration;
+        private TimeSpan _expiryMargin;
 
         public OAuthTokenDataModel(MainContext context)
             : base(context)
@@ -54,7 +55,7 @@ namespace Priletro.Games.GameTwo.Shared.Data
 
         public bool WillExpireSoon
         {
-            get { return DateTime.UtcNow + ExpiryMargin >= Expiration; }
+            get { return DateTime.UtcNow + _expiryMargin >= Expiration; }
         }
         #endregion Properties
 
@@ -64,6 +65,8 @@ namespace Priletro.Games.GameTwo.Shared.Data
             TokenType = data.TokenType;
             RefreshToken = data.RefreshToken;
             Expiration = DateTime.UtcNow.AddSeconds(data.ExpiresIn);
+            // A token that lives no longer than the margin is refreshed in the last tenth of its life.
+            _expiryMargin = data.ExpiresIn > ExpiryMargin.TotalSeconds ? ExpiryMargin : TimeSpan.FromSeconds(data.ExpiresIn / 10.0);
         }
 
         public override IDataModel<OAuthTokenDataModelTransferObject, OAuthTokenDataModel> Clone()

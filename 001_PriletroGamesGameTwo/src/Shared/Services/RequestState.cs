@@ -49,6 +49,10 @@ namespace Priletro.Games.GameTwo.Shared.Services
         {
             if ((Request.Headers["Authorization"] ?? "").StartsWith("Bearer"))
                 MainContext.GetInstance(MainContextIdentifier.Main).Notify(new Notifications.CommandNotification(this, NoteTypes.RefreshLoginTokenCommand));
+            // Made while a refresh is under way (the shared credentials are Basic until it answers):
+            // the current token is still valid within the margin.
+            else if (RequestId != "Token" && (Request.Headers["Authorization"] ?? "").StartsWith("Basic"))
+                Request.Headers["Authorization"] = "Bearer " + MainContext.GetInstance(MainContextIdentifier.Main).GetProxy<Proxies.BackendProxy>().OAuthTokenDataModel.AccessToken;
 
             Request.Send();
 
