@@ -96,6 +96,7 @@ namespace UnityEngine.StandIn
         public static string DescribeScreen()
         {
             var sb = new StringBuilder();
+            sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "AudioListener volume {0:0.##}", AudioListener.volume));
             foreach (var root in Engine.Roots()) Describe(root, sb);
             return sb.ToString();
         }
@@ -117,6 +118,9 @@ namespace UnityEngine.StandIn
                     case Toggle toggle: parts.Add($"[toggle {(toggle.isOn ? "on" : "off")}{state}]"); break;
                     case Slider slider: parts.Add(string.Format(CultureInfo.InvariantCulture, "[slider {0:0.##}/{1:0.##}]", slider.value, slider.maxValue)); break;
                     case InputField input: parts.Add($"[input \"{input.text}\"{state}]"); break;
+                    case AudioSource audio when audio.isPlaying || audio.oneShots > 0:
+                        parts.Add(string.Format(CultureInfo.InvariantCulture, "[audio {0} volume {1:0.##}]", audio.isPlaying ? "playing" : "one-shot x" + audio.oneShots, audio.volume));
+                        audio.oneShots = 0; break;
                 }
             }
             var at = go.transform.localPosition; // where a moved UI element stands (e.g. a scrolling ticker)

@@ -160,10 +160,12 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
+        internal int oneShots; // played since the screen last showed them
+        void OnEnable() { if (playOnAwake) Play(); }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void PlayOneShot(AudioClip clip) => oneShots++;
+        public void PlayOneShot(AudioClip clip, float volumeScale) => oneShots++;
     }
 
     public struct GradientColorKey

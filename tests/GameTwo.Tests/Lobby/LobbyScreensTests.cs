@@ -8,11 +8,13 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Priletro.Games.GameTwo.Modules.CoreGame.Sound;
 using Priletro.Games.GameTwo.Modules.Lobby.Data;
 using Priletro.Games.GameTwo.Modules.Lobby.Proxies;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Routing;
 using Tordedex.Library.Utils;
+using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -82,11 +84,12 @@ namespace GameTwo.Tests.Lobby
             }
 
             var settings = MainComponent.GetInstance().Context.GetProxy<LobbyProxy>().SettingsModel;
-            foreach (var (click, shown, audio) in new[] { ("AudioOnButton", "MusicOffButton", AudioSettingsType.Sounds),
-                ("MusicOffButton", "AudioOffButton", AudioSettingsType.None), ("AudioOffButton", "AudioOnButton", AudioSettingsType.MusicAndSounds) })
+            foreach (var (click, shown, audio, music, listener) in new[] { ("AudioOnButton", "MusicOffButton", AudioSettingsType.Sounds, 0f, 1f),
+                ("MusicOffButton", "AudioOffButton", AudioSettingsType.None, 0f, 0f), ("AudioOffButton", "AudioOnButton", AudioSettingsType.MusicAndSounds, 1f, 1f) })
             {
                 Host.Click("LobbyUi/" + click);
                 Assert.Equal(audio, settings.AudioType);
+                Assert.Equal((music, listener), (AudioManager.Instance.GameMusic.volume, AudioListener.volume));
                 var screen = Host.DescribeScreen();
                 Assert.Equal(1, new[] { "AudioOnButton", "MusicOffButton", "AudioOffButton" }.Count(screen.Contains));
                 Assert.Contains("LobbyUi/" + shown, screen);
