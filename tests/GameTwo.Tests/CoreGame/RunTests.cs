@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -7,11 +8,14 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
+using Priletro.Games.GameTwo.Modules.Ambassadors;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core;
+using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Collectables.Coins;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Environment;
 using Priletro.Games.GameTwo.Modules.CoreGame.Proxies;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Data.Stats;
+using Priletro.Games.GameTwo.Shared.Notifications;
 using Priletro.Games.GameTwo.Shared.Routing;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -143,7 +147,7 @@ namespace GameTwo.Tests.CoreGame
         {
             Start();
             Run(3);
-            Assert.True(GameStats.Instance.Score.Coins > 0);
+            Assert.True(GameStats.Instance.Score.Coins + GameStats.Instance.Score.ComboCoins > 0);
             Spawn("ExtraLife", 3); Spawn("ScoreMultiplier", 5); Spawn("CountryCoin", 7); Spawn("Magnet", 9);
             Run(0.6f);
             var score = GameStats.Instance.Score;
@@ -217,9 +221,31 @@ namespace GameTwo.Tests.CoreGame
             var score = GameStats.Instance.Score.FinalScore;
             Assert.True(score > 0);
             Assert.Contains("\"score\":" + score, _puts[0]);
+            var de = CultureInfo.CreateSpecificCulture("de-DE");
+            Until(() => Host.DescribeScreen().Contains("GameEndUi/FinalScoreText \"" + score.ToString("N0", de) + "\""));
+            Assert.Contains("GameEndUi/SubscoreUi/TotalBonusScoreText \"" + GameStats.Instance.Score.BonusScore.ToString("N0", de) + "\"", Host.DescribeScreen());
             Until(() => Host.Click("ContinueButton") == null);
             Run(0.1f);
             Assert.Equal(("Starting", 0), (_state, GameStats.Instance.Score.FinalScore));
+        }
+
+        [Fact]
+        public void MichaelKonselsSkillMakesACoinWorthMoreThanTheBaseCoin()
+        {
+            Start();
+            int Coin()
+            {
+                var before = GameStats.Instance.Score.CoinCombo.Coins;
+                Ball.position += new Vector3(-1.5f, 0, 0);
+                var coin = new GameObject("TestCoin");
+                coin.AddComponent<SphereCollider>().isTrigger = true;
+                coin.AddComponent<Coin>().transform.position = Ball.position;
+                Host.Frame(1 / 30f);
+                return GameStats.Instance.Score.CoinCombo.Coins - before;
+            }
+            var plain = Coin();
+            MainComponent.GetInstance().Context.Notify(new DelegateNotification(null, NoteTypes.AmbassadorChanged, AmbassadorTypes.MichaelKonsel));
+            Assert.True(Coin() > plain);
         }
 
         [Fact]
