@@ -9,8 +9,10 @@ namespace GameTwo.Tests
 {
     internal static class Loopback
     {
-        /// <summary>Starts the listener on 127.0.0.1 and a free port, answering each request (with its body) by status and text; returns the prefix, ending in "/".</summary>
-        public static string Start(HttpListener listener, Func<HttpListenerRequest, string, (int status, string text)> answer)
+        /// <summary>Starts the listener on 127.0.0.1 and a free port, answering each request (with its body) by status and text, and headers
+        /// where given; returns the prefix, ending in "/".</summary>
+        public static string Start(HttpListener listener, Func<HttpListenerRequest, string, (int status, string text)> answer,
+            Action<HttpListenerRequest, HttpListenerResponse> headers = null)
         {
             var socket = new TcpListener(IPAddress.Loopback, 0);
             socket.Start();
@@ -26,6 +28,7 @@ namespace GameTwo.Tests
                     try { ctx = listener.GetContext(); } catch (Exception) { return; }
                     var reply = answer(ctx.Request, new StreamReader(ctx.Request.InputStream).ReadToEnd());
                     ctx.Response.StatusCode = reply.status;
+                    headers?.Invoke(ctx.Request, ctx.Response);
                     var bytes = Encoding.UTF8.GetBytes(reply.text);
                     ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     ctx.Response.Close();

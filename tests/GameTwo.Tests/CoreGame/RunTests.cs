@@ -4,10 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
-using System.Threading.Tasks;
 using Priletro.Games.GameTwo.Modules.Ambassadors;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Collectables.Coins;
@@ -46,15 +43,8 @@ namespace GameTwo.Tests.CoreGame
         private static Transform Ball => Host.Find("Ball").transform;
         private static void Clear(Type t) => t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
-        private void Until(Func<bool> done, float seconds = 30)
-        {
-            for (var end = DateTime.UtcNow.AddSeconds(seconds); !done(); System.Threading.Thread.Sleep(1))
-            {
-                Assert.True(DateTime.UtcNow < end, "timed out in state " + _state);
-                Host.Frame(1 / 30f);
-            }
-        }
-        private static void Run(float seconds) { for (var i = 0; i < seconds * 30; i++) Host.Frame(1 / 30f); }
+        private void Until(Func<bool> done, float seconds = 30) => RunUntil(done, () => "timed out in state " + _state, 1 / 30f, seconds);
+        private static void Run(float seconds) => MainScene.Run(seconds, 1 / 30f);
 
         /// <summary>Starts the program; a later start goes from the lobby through the scene loader into a run.</summary>
         private void Boot(bool firstStart = false, Action beforeRun = null)
@@ -82,33 +72,19 @@ namespace GameTwo.Tests.CoreGame
             Until(() => _state == "Running");
         }
 
-        private void Serve()
+        private void Serve() => _url = Loopback.Start(_server, (request, text) =>
         {
-            var socket = new TcpListener(IPAddress.Loopback, 0);
-            socket.Start();
-            _url = "http://127.0.0.1:" + ((IPEndPoint)socket.LocalEndpoint).Port;
-            socket.Stop();
-            _server.Prefixes.Add(_url + "/");
-            _server.Start();
-            Task.Run(() =>
-            {
-                for (HttpListenerContext c; _server.IsListening;)
-                {
-                    try { c = _server.GetContext(); } catch (Exception) { return; }
-                    var path = c.Request.Url.AbsolutePath;
-                    var text = new StreamReader(c.Request.InputStream).ReadToEnd();
-                    if (c.Request.HttpMethod == "PUT") lock (_puts) _puts.Add(text);
-                    else if (path.EndsWith("/highscore/")) { c.Response.StatusCode = 201; c.Response.AddHeader("Location", _url + path + Guid.NewGuid()); }
-                    else text = path.EndsWith("/register") ? "{\"accountUser\":\"u\",\"accountPassword\":\"p\",\"game\":{\"uuid\":\"5d1c7a52-3b8e-4c43-9a51-6f0e2f0b7a11\",\"minClientVersion\":\"1.0.0\",\"url\":\"" + _url + "\"}}"
-                        : path.EndsWith("/token") ? "{\"access_token\":\"t\",\"token_type\":\"bearer\",\"expires_in\":3600}"
-                        : path.EndsWith("/welcome") ? "{\"euroMatches\":{\"matches\":[]},\"nationHighscore\":{\"scores\":[]}}" : null;
-                    if (text == null) { c.Response.StatusCode = path.EndsWith("/ping") ? 200 : 404; text = "{}"; }
-                    var bytes = Encoding.UTF8.GetBytes(text);
-                    c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    c.Response.Close();
-                }
-            });
-        }
+            var path = request.Url.AbsolutePath;
+            if (request.HttpMethod == "PUT") { lock (_puts) _puts.Add(text); return (200, text); }
+            if (path.EndsWith("/highscore/")) return (201, text);
+            text = path.EndsWith("/register") ? "{\"accountUser\":\"u\",\"accountPassword\":\"p\",\"game\":{\"uuid\":\"5d1c7a52-3b8e-4c43-9a51-6f0e2f0b7a11\",\"minClientVersion\":\"1.0.0\",\"url\":\"" + _url + "\"}}"
+                : path.EndsWith("/token") ? "{\"access_token\":\"t\",\"token_type\":\"bearer\",\"expires_in\":3600}"
+                : path.EndsWith("/welcome") ? "{\"euroMatches\":{\"matches\":[]},\"nationHighscore\":{\"scores\":[]}}" : null;
+            return text == null ? (path.EndsWith("/ping") ? 200 : 404, "{}") : (200, text);
+        }, (request, response) =>
+        {
+            if (request.HttpMethod != "PUT" && request.Url.AbsolutePath.EndsWith("/highscore/")) response.AddHeader("Location", _url + request.Url.AbsolutePath + Guid.NewGuid());
+        }).TrimEnd('/');
 
         private void Spawn(string pickup, float ahead) =>
             UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Pickups/" + pickup), Ball.position + new Vector3(0, 0, ahead), Quaternion.identity);

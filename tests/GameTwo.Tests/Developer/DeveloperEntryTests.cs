@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using Priletro.Games.GameTwo.Shared.Routing;
 using Priletro.Games.GameTwo.Shared.Utils.AnimationTween;
 using UnityEngine;
@@ -34,15 +33,12 @@ namespace GameTwo.Tests.Developer
         private static void Fresh()
         {
             Host.Reset();
-            typeof(Router).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            MainScene.ResetRouter();
         }
 
         private static bool Shown(string name) => Host.Find(name) != null;
 
-        private static void Run(float seconds)
-        {
-            for (var i = 0; i < Math.Round(seconds * 30); i++) Host.Frame(1f / 30);
-        }
+        private static void Run(float seconds) => MainScene.Run(seconds, 1f / 30);
 
         [Fact]
         public void RoutingTestSceneStartsTheModuleAndItsButtonsSwitchTheTestTargets()

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Reflection;
-using System.Threading;
 using Facebook.Unity;
 using Priletro.Games.GameTwo.Modules.CoreGame.Proxies;
 using Priletro.Games.GameTwo.Shared;
@@ -136,13 +135,6 @@ namespace GameTwo.Tests.Highscore
 
         private static string Screen => Host.DescribeScreen();
 
-        private static void Until(Func<bool> done)
-        {
-            for (var end = DateTime.UtcNow.AddSeconds(30); !done(); Thread.Sleep(2))
-            {
-                Assert.True(DateTime.UtcNow < end, Screen);
-                Host.Frame(0.1f);
-            }
-        }
+        private static void Until(Func<bool> done) => RunUntil(done, () => Screen);
     }
 }

@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
-using System.Threading;
-using System.Threading.Tasks;
 using Priletro.Games.GameTwo.Modules.CoreGame.Sound;
 using Priletro.Games.GameTwo.Modules.Lobby.Data;
 using Priletro.Games.GameTwo.Modules.Lobby.Proxies;
@@ -148,49 +144,20 @@ namespace GameTwo.Tests.Lobby
             Run(0.5f);
         }
 
-        private static void Run(float seconds)
-        {
-            for (float t = 0; t < seconds; t += 0.1f) Host.Frame(0.1f);
-        }
-
-        private void RunUntil(Func<bool> done)
-        {
-            var end = DateTime.UtcNow.AddSeconds(30);
-            while (!done() && DateTime.UtcNow < end)
-            {
-                Host.Frame(0.1f);
-                Thread.Sleep(2);
-            }
-            Assert.True(done(), string.Join("\n", _log.TakeLast(25)));
-        }
+        private void RunUntil(Func<bool> done) => MainScene.RunUntil(done, () => string.Join("\n", _log.TakeLast(25)));
 
         private string Serve()
         {
-            var socket = new TcpListener(IPAddress.Loopback, 0);
-            socket.Start();
-            var prefix = "http://127.0.0.1:" + ((IPEndPoint)socket.LocalEndpoint).Port;
-            socket.Stop();
-            _server.Prefixes.Add(prefix + "/");
-            _server.Start();
-            Task.Run(() =>
+            string prefix = null;
+            return prefix = Loopback.Start(_server, (request, _) =>
             {
-                while (_server.IsListening)
-                {
-                    HttpListenerContext ctx;
-                    try { ctx = _server.GetContext(); } catch (Exception) { return; }
-                    string path = ctx.Request.Url.AbsolutePath, text =
-                        path == "/v1/auth/ping" ? "{}" :
-                        path == "/v1/auth/register" ? "{'accountUser':'u1','accountPassword':'p1','game':{'uuid':'5d1c7a52-3b8e-4c43-9a51-6f0e2f0b7a11','packageName':'p','name':'GameTwo','url':'" + prefix + "','minClientVersion':'1.0.0'}}" :
-                        path == "/oauth/token" ? "{'access_token':'t1','token_type':'bearer','expires_in':3600,'refresh_token':'r1'}" :
-                        path == "/v1/gametwo/welcome" ? Welcome : null;
-                    ctx.Response.StatusCode = text == null ? 404 : 200;
-                    ctx.Response.Headers["X-Server-Version"] = "9.9";
-                    var bytes = Encoding.UTF8.GetBytes((text ?? "{}").Replace('\'', '"'));
-                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    ctx.Response.Close();
-                }
-            });
-            return prefix;
+                string path = request.Url.AbsolutePath, text =
+                    path == "/v1/auth/ping" ? "{}" :
+                    path == "/v1/auth/register" ? "{'accountUser':'u1','accountPassword':'p1','game':{'uuid':'5d1c7a52-3b8e-4c43-9a51-6f0e2f0b7a11','packageName':'p','name':'GameTwo','url':'" + prefix + "','minClientVersion':'1.0.0'}}" :
+                    path == "/oauth/token" ? "{'access_token':'t1','token_type':'bearer','expires_in':3600,'refresh_token':'r1'}" :
+                    path == "/v1/gametwo/welcome" ? Welcome : null;
+                return (text == null ? 404 : 200, (text ?? "{}").Replace('\'', '"'));
+            }, (request, response) => response.Headers["X-Server-Version"] = "9.9").TrimEnd('/');
         }
     }
 }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Threading;
 using Facebook.Unity;
 using Priletro.Games.GameTwo.Modules.Social.Proxies;
 using Priletro.Games.GameTwo.Shared;
@@ -167,20 +166,6 @@ namespace GameTwo.Tests.Social
 
         private void OnLog(UnityEngine.LogType type, string message) { lock (_log) _log.Add(message); }
 
-        private static void Run(float seconds)
-        {
-            for (float t = 0; t < seconds; t += 0.1f) Host.Frame(0.1f);
-        }
-
-        private void RunUntil(Func<bool> done)
-        {
-            var end = DateTime.UtcNow.AddSeconds(30);
-            while (!done() && DateTime.UtcNow < end)
-            {
-                Host.Frame(0.1f);
-                Thread.Sleep(2);
-            }
-            Assert.True(done(), string.Join("\n", _log.TakeLast(25)));
-        }
+        private void RunUntil(Func<bool> done) => MainScene.RunUntil(done, () => string.Join("\n", _log.TakeLast(25)));
     }
 }
