@@ -4,7 +4,9 @@
  * the state, so a request is set up and sent in one chain, and handlers may still be added after
  * Send. The request's events come on a worker thread: they are handed to the Main context's
  * Synchronize, so the handlers and listeners run on the main thread. A request sent with the
- * bearer token first sends RefreshLoginTokenCommand, which refreshes a token that will expire soon.
+ * bearer token first sends RefreshLoginTokenCommand, which refreshes a token that will expire soon;
+ * one made while a refresh is under way (the shared credentials are Basic until it answers) goes
+ * out with the current token, which is still valid within the margin.
  */
 using System;
 using System.Collections.Generic;
@@ -47,12 +49,12 @@ namespace Priletro.Games.GameTwo.Shared.Services
 
         public RequestState Send()
         {
-            if ((Request.Headers["Authorization"] ?? "").StartsWith("Bearer"))
-                MainContext.GetInstance(MainContextIdentifier.Main).Notify(new Notifications.CommandNotification(this, NoteTypes.RefreshLoginTokenCommand));
-            // Made while a refresh is under way (the shared credentials are Basic until it answers):
-            // the current token is still valid within the margin.
-            else if (RequestId != "Token" && (Request.Headers["Authorization"] ?? "").StartsWith("Basic"))
-                Request.Headers["Authorization"] = "Bearer " + MainContext.GetInstance(MainContextIdentifier.Main).GetProxy<Proxies.BackendProxy>().OAuthTokenDataModel.AccessToken;
+            var authorization = Request.Headers["Authorization"] ?? "";
+            var context = MainContext.GetInstance(MainContextIdentifier.Main);
+            if (authorization.StartsWith("Bearer"))
+                context.Notify(new Notifications.CommandNotification(this, NoteTypes.RefreshLoginTokenCommand));
+            else if (RequestId != "Token" && authorization.StartsWith("Basic"))
+                Request.Headers["Authorization"] = "Bearer " + context.GetProxy<Proxies.BackendProxy>().OAuthTokenDataModel.AccessToken;
 
             Request.Send();
 
