@@ -21,6 +21,8 @@ namespace GameTwo.Tests.Social
     {
         private readonly HttpListener _server = new HttpListener();
         private readonly List<string> _log = new List<string>(), _calls = new List<string>();
+        /// <summary>The requests the server has had so far; the listener adds to them on its own thread.</summary>
+        private string[] Calls { get { lock (_calls) return _calls.ToArray(); } }
         private string _prefix, _nation; // _nation: the stored link, null = none
         private int _noLinkStatus = 404, _expiresIn = 3600;
 
@@ -50,7 +52,7 @@ namespace GameTwo.Tests.Social
             _nation = link;
             _noLinkStatus = 412;
             Start(facebookSession: true);
-            Assert.Contains("GET /game/v1/gametwo/connect/facebook/u1 ", _calls);
+            Assert.Contains("GET /game/v1/gametwo/connect/facebook/u1 ", Calls);
             Assert.Equal(loggedIn, Proxy<FacebookApiProxy>().FacebookProfile.IsLoggedIn);
         }
 
@@ -69,7 +71,7 @@ namespace GameTwo.Tests.Social
             Environment.SetEnvironmentVariable("FB_STANDIN_CANCEL", null);
             Login("nl");
             RunUntil(() => Host.DescribeScreen().Contains("ProfileName \"Stand-in User\""));
-            Assert.Contains(_calls, c => c.StartsWith("PUT /game/v1/gametwo/connect/facebook/u1 {\"nation\":\"nl\",\"accessToken\":\"standin-token-"));
+            Assert.Contains(Calls, c => c.StartsWith("PUT /game/v1/gametwo/connect/facebook/u1 {\"nation\":\"nl\",\"accessToken\":\"standin-token-"));
             Assert.Equal("ProfilePlaceholder", Host.Find("LoginResultPage/ProfileImage").GetComponent<UnityEngine.UI.Image>().sprite.name); // no picture host
             Assert.True(Proxy<FacebookApiProxy>().FacebookProfile.IsLoggedIn);
             Host.Click("PlayWithFacebookButton");
@@ -94,7 +96,7 @@ namespace GameTwo.Tests.Social
             Assert.Contains("invited: True", _log);
             Host.Click("FacebookLogoutButton");
             Host.Click("MessageBoxUi/OkButton");
-            RunUntil(() => _calls.Contains("DELETE /game/v1/gametwo/connect/facebook/u1 "));
+            RunUntil(() => Calls.Contains("DELETE /game/v1/gametwo/connect/facebook/u1 "));
             Assert.Null(_nation);
             Assert.Contains("LoginPageUi/FacebookLoginButton", Host.DescribeScreen());
         }
@@ -116,14 +118,14 @@ namespace GameTwo.Tests.Social
         {
             _expiresIn = expiresIn;
             Start(facebookSession: false);
-            Assert.DoesNotContain(_calls, c => c.Contains("grant_type=refresh_token"));
+            Assert.DoesNotContain(Calls, c => c.Contains("grant_type=refresh_token"));
             var token = Proxy<BackendProxy>().OAuthTokenDataModel;
             token.Expiration = DateTime.UtcNow.AddSeconds(secondsLeft);
             Proxy<BackendProxy>().LoadFacebookConnect();
             // made before the refresh answers: carries the current token and asks for no second refresh
             Assert.Equal("Bearer t1", Proxy<BackendProxy>().LoadFacebookConnect().Request.Headers["Authorization"]);
             RunUntil(() => token.AccessToken == "t2");
-            Assert.Single(_calls, c => c == "POST /oauth/token grant_type=refresh_token&refresh_token=r1");
+            Assert.Single(Calls, c => c == "POST /oauth/token grant_type=refresh_token&refresh_token=r1");
             Assert.False(token.WillExpireSoon);
         }
 
