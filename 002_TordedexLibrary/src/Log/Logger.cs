@@ -102,12 +102,12 @@ namespace Tordedex.Library.Log
         /// Calls to Log are kept only where at least one of these symbols is defined at compile
         /// time.
         /// </summary>
-        [Conditional("OASE_LOG_DEBUG"), Conditional("OASE_LOG_INFO"), Conditional("OASE_LOG_WARNING"), Conditional("OASE_LOG_ERROR"), Conditional("OASE_LOG_FATAL")]
+        [Conditional("OASE_LOG_VERBOSE"), Conditional("OASE_LOG_DEBUG"), Conditional("OASE_LOG_INFO"), Conditional("OASE_LOG_WARNING"), Conditional("OASE_LOG_ERROR"), Conditional("OASE_LOG_FATAL")]
         protected internal void Log(LogLevel level, object message)
         {
             // With a prefix, the message is joined by string concatenation, so a null message
-            // gives an empty suffix. Without a prefix, ToString is called on the message directly.
-            var text = DateTimeOffset.Now + " - " + (UsePrefix ? (LogLevelPrefix[level] + message) : message.ToString());
+            // gives an empty suffix. Without a prefix, Convert.ToString gives the same empty text.
+            var text = DateTimeOffset.Now + " - " + (UsePrefix ? (LogLevelPrefix[level] + message) : Convert.ToString(message));
 
             System.Diagnostics.Debug.WriteLine(text);
             System.Console.WriteLine(text);

@@ -63,6 +63,7 @@ namespace Tordedex.Library.Utils
 			{
 				if (!(value is INotifyPropertyChanged) && !(value is Func<object>)) throw new InvalidOperationException("The source for a Binding must be an instance of INotifyPropertyChanged or a Func<object> callback without any parameters.");
 				_source = value;
+				_sourceDelegate = value as Func<object>;
 			}
 		}
 		

@@ -215,7 +215,7 @@ namespace Tordedex.Library.Utils
       /// <summary>
       ///   Amount of time until the timer is elapsed
       /// </summary>
-      public float RemainingTime { get { return EndTime - ElapsedTime; } }
+      public float RemainingTime { get { return EndTime - Time; } }
 
       /// <summary>
       ///   Amount of tick emitted
@@ -278,10 +278,10 @@ namespace Tordedex.Library.Utils
         _started = true;
         Ticks = 0;
         ElapsedTime = 0;
-        _lastTickDelta = 0;
+        _lastTickDelta = -_delay;
         TickDelta = 0;
         _lastTick = GetInstance()._tickTime;
-        _lastTickTime = GetInstance()._tickTime;
+        _lastTickTime = GetInstance()._tickTime + _delay;
         StartTime = GetInstance()._tickTime;
         // E.g. start at 10 with delay 500, interval 250 and 4 repetitions gives EndTime 10 + 0.5 +
         // 1 = 11.5.
@@ -339,13 +339,13 @@ namespace Tordedex.Library.Utils
         TickDelta = time - _lastTick;
         _lastTick = time;
 
-        // E.g. from start 0 with clock steps of 0.1 and interval 0.25, _lastTickDelta is 0.4 at
-        // time 0.6, 0.4 - 0.1 = 0.3 reaches 0.25, and the first tick is reported at 0.6.
-        var isTick = _lastTickDelta - TickDelta >= Interval;
+        // E.g. from start 0 with clock steps of 0.1 and interval 0.25, _lastTickDelta is 0.2 at
+        // time 0.3, 0.2 + 0.1 = 0.3 reaches 0.25, and the first tick is reported at 0.3.
+        var isTick = _lastTickDelta + TickDelta >= Interval;
 
-        // Uses the value from before the reset, so ElapsedTime grows by 0.4 in that example.
-        ElapsedTime += isTick ? _lastTickDelta : 0f;
-        _lastTickDelta = isTick ? 0 : time - _lastTickTime - TickDelta;
+        // Uses the value from before the reset, so ElapsedTime grows by 0.3 in that example.
+        ElapsedTime += isTick ? _lastTickDelta + TickDelta : 0f;
+        _lastTickDelta = isTick ? 0 : time - _lastTickTime;
         _latency += TickDelta;
 
         return isTick;

@@ -8,7 +8,7 @@ namespace Tordedex.Library.Utils
 		#region Events
 		public event ClockTickEventHandler Tick 
 		{
-			add { _tick += value; StartTimer(); }
+			add { _tick += value; if (IsInitialized) StartTimer(); }
 			remove { _tick -= value; }
 		}
 		
@@ -61,7 +61,8 @@ namespace Tordedex.Library.Utils
 			// already initialized
 			if (_timer != null) return;
 			_timer = new System.Threading.Timer((state) => {
-			                   	if (!_pause) _tick(Time);
+			                   	var tick = _tick;
+			                   	if (!_pause && tick != null) tick(Time);
 			                   }, this, 0, 1);
 		}
 		

@@ -124,8 +124,8 @@ namespace Tordedex.Library.Web
 			
 			_inProgress = false;
 			
-			Dispose();
 			OnAborted();
+			Dispose();
 		}
 		
 		public virtual void Reset()
@@ -238,7 +238,11 @@ namespace Tordedex.Library.Web
 		{
 			if (Logging) Log.Logger.Error("Tordedex.Library.Web.WebRequest.TimeoutTimerElapsed() Request timed out.");
 			
-			Timedout = true;
+			lock (this)
+			{
+				if (!_inProgress) return;
+				Timedout = true;
+			}
 			
 			HttpRequest.Abort();
 			
@@ -299,9 +303,11 @@ namespace Tordedex.Library.Web
 			
 			if (wRequest.Logging) Log.Logger.Debug("Tordedex.Library.Web.WebRequest.GetResponseHandler() Getting Response data.");
 			
-			if (wRequest.Timedout) return;
-			
-			wRequest._inProgress = false;
+			lock (wRequest)
+			{
+				if (wRequest.Timedout) return;
+				wRequest._inProgress = false;
+			}
 			
 			Stream responseStream = null;
 			StreamReader responseStreamReader = null;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Tordedex.Library.Utils;
 using Tordedex.Oase.Data;
@@ -24,6 +25,17 @@ namespace GameTwo.Tests.Library
             model.Progress = 0.5f;
 
             Assert.Equal(new object[] { 0f, 0.5f }, seen);
+        }
+
+        [Fact]
+        public void BindingCallsBackWithACallbackGivenAsTheSourceObject()
+        {
+            var seen = new List<object>();
+            Func<object> progress = () => 0.5f;
+
+            OneWayBinding.Bind(new OneWayBinding.BindingProperties<Func<object>>(progress, "Progress"), value => seen.Add(value));
+
+            Assert.Equal(new object[] { 0.5f }, seen);
         }
     }
 }

@@ -48,5 +48,17 @@ namespace GameTwo.Tests.Library
                 Assert.Equal("not here", missing.request.Response.Body);
             }
         }
+
+        [Fact]
+        public void AbortNotifiesItsSubscribers()
+        {
+            var aborted = false;
+            var request = new WebRequest("http://127.0.0.1/echo");
+            request.Aborted += (sender, args) => aborted = true;
+
+            request.Abort();
+
+            Assert.True(aborted);
+        }
     }
 }
