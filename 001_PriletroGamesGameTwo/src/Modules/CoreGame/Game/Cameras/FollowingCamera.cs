@@ -174,7 +174,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Cameras
 
         private void UpdateVelocity()
         {
-            cameraVelocity.z = slowDownTween.EaseFloat();
+            cameraVelocity.z = slowDownTween.EaseFloat() - Acceleration.z;
 
             transform.position += Velocity*Time.deltaTime;
         }

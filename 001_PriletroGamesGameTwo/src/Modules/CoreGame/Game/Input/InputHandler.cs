@@ -29,7 +29,8 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Input
         }
 		
 		Vector2 MousePosition { get { return UnityEngine.Input.mousePosition; }}
-		Vector2 MouseDelta { get { return new Vector2(UnityEngine.Input.GetAxis("Horizontal"), UnityEngine.Input.GetAxis("Vertical"));}}
+		Vector2 MouseDelta { get { return MousePosition - lastMousePosition; }}
+		Vector2 lastMousePosition;
 
         void Awake()
         {
@@ -41,7 +42,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Input
             Instance = null;
         }     
 
-        void FixedUpdate()
+        void Update()
         {
             if (Instance == null)
             {
@@ -49,6 +50,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Input
             }
           	
 			HandleMouseInput ();
+			lastMousePosition = MousePosition;
         }
 
 		void HandleMouseInput ()
@@ -90,6 +92,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Input
 
 		void HandleMousePressed ()
 		{
+			lastMousePosition = MousePosition;
 			if (SwipeStart != null) {
 				SwipeStart(MousePosition, MouseDelta);
 			}

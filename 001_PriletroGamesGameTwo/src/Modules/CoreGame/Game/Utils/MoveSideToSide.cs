@@ -1,6 +1,6 @@
 /*
  * Moves its object back and forth along world x at Velocity units per second and turns around
- * within 0.1 of the current limit. Example: with start 0, Distance 3 and Velocity 2 it heads to 3,
+ * within 0.1 of the current limit or past it. Example: with start 0, Distance 3 and Velocity 2 it heads to 3,
  * then to -3, and so on.
  */
 using UnityEngine;
@@ -27,7 +27,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Utils
         {
             this.Move(this.Velocity * Time.deltaTime);
 
-            if (Mathf.Abs(this.endPos - this.transform.position.x) < .1f)
+            if (Mathf.Sign(this.Velocity) * (this.endPos - this.transform.position.x) < .1f)
             {
                 this.Velocity *= -1;
                 this.Move(.2f);

@@ -42,12 +42,12 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Ui.GameResultUi
 
         public void Start(float contentFadeDuration, float animationSpeed)
         {
+            this.contentFadeDuration = contentFadeDuration;
+            this.animationSpeed = animationSpeed;
             if (StartDelay == 0)
             {
                 PlayAnimations();
             }
-            this.contentFadeDuration = contentFadeDuration;
-            this.animationSpeed = animationSpeed;
             timerObject = TimerFactory.Instance.CreateTimer(TimerType.Game, StartDelay, OnPlay, true);
         }
 

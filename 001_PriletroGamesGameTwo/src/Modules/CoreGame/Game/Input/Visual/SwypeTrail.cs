@@ -30,7 +30,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Input.Visual
 
 		void OnSwiping (Vector2 mousePosition, Vector2 mouseDelta)
 		{
-			Vector3 point = GUICam.ScreenToWorldPoint(mouseDelta);
+			Vector3 point = GUICam.ScreenToWorldPoint(mousePosition);
 
 			MoveTrail(point);
 		}

@@ -27,7 +27,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Behavio
 				var trigger = ObjectsToTrigger[index];
 				if ( trigger.objectToTrigger == null ) {
 					Debug.LogWarningFormat( "Prefab Element Nr. {0} is missing in {1} ", index, this.gameObject.name );
-					break;
+					continue;
 				}
 
 				var triggerAction = GetTriggerAction( trigger );

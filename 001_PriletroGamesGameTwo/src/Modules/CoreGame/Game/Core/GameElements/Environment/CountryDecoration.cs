@@ -17,7 +17,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Environ
 			foreach ( var meshRenderer in BallCountryBorderMaterial ) {
 				if ( meshRenderer.materials.Length < 2 ) {
 					Debug.LogError( string.Format( "{0} Material for Decoration Object has less than 2 Textures. (Should be BallTexture and CountryBorder Texture" , meshRenderer ) );
-					break;
+					continue;
 				}
 				meshRenderer.materials[0].mainTexture = ballTexture;
 				meshRenderer.materials[1].mainTexture = countryBorderTexture;

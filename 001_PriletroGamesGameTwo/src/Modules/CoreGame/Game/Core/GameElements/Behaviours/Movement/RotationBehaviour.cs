@@ -34,14 +34,14 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements.Behavio
                 this.StartValue = 1 - this.StartValue % 1;
                 this.direction = -1f;
             }
-            float offsetAngle = 1 - StartValue + StartValue * Angle;
+            float offsetAngle = StartValue * Angle;
             CurrentAngle = offsetAngle;
             this.transform.RotateAround(RotationPoint, Axis, offsetAngle);
         }
 
         protected override void Update()
         {
-            float speed = Speed*TimeScale*direction;
+            float speed = Speed*DeltaTime*direction;
             if (LimitAngle)
             {
                 CurrentAngle += speed;

@@ -124,6 +124,7 @@ namespace Assets.Source.Priletro.Games.GameTwo.Modules.CoreGame.Data
         private GameObject RemoveLast(Queue<GameObject> q)
         {
             var first = q.Peek();
+            var left = q.Count;
             GameObject last = null;
 
             while (true)
@@ -135,7 +136,7 @@ namespace Assets.Source.Priletro.Games.GameTwo.Modules.CoreGame.Data
                     return first;
                 }
 
-                if (q.Peek() == first)
+                if (--left == 0)
                 {
                     break;
                 }
