@@ -30,6 +30,9 @@ public class TimerInterpolationTest : MonoBehaviour {
 		if (direction < 0f) {
 			tween = new TweenFloat(1f, 0f, duration, Ease.Linear);
 			tween.Finished += new TweenFinishedHandler(OnFinished);
+		} else {
+			tween = new TweenFloat(0f, 1f, duration, Ease.Linear);
+			tween.Finished += new TweenFinishedHandler(OnFinished);
 		}
 	}
 	void Update() {

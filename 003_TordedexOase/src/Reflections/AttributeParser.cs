@@ -227,7 +227,7 @@ namespace Tordedex.Oase.Reflections
 
                     debugMessage += "\t\t  +\t  add to reflection cache, Delegate: '" + instanceType.Name
                                     + "." + method.Name + "', NoteType: '" + attrib.NoteType + "';\n";
-                    _delegateReflectionCache[instanceType].Methods.Add( attrib.NoteType, method );
+                    _delegateReflectionCache[instanceType].Methods.Add( new KeyValuePair<object, MethodInfo>( attrib.NoteType, method ) );
                 }
             }
 
@@ -245,7 +245,7 @@ namespace Tordedex.Oase.Reflections
         {
             // Key = NoteType
             // Value =  MetaData about the use method
-            internal Dictionary<object, MethodInfo> Methods = new Dictionary<object, MethodInfo>();
+            internal List<KeyValuePair<object, MethodInfo>> Methods = new List<KeyValuePair<object, MethodInfo>>();
 
             internal List<IInterest<TContext>> GetInterests(
                 IInitializable<TContext, TIdentifier, TComponent> instance )

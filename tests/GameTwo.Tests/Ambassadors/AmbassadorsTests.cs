@@ -63,6 +63,8 @@ namespace GameTwo.Tests.Ambassadors
             Start();
             Assert.Contains("Ambassadors/MichaelKonsel [toggle on]", Host.DescribeScreen());
             Assert.Equal(AmbassadorTypes.MichaelKonsel, GameStats.Instance.Ambassador);
+            Host.Click("RightButton"); // next from the saved one, the last, is the first
+            Assert.Equal(AmbassadorTypes.OliverKahn, GameStats.Instance.Ambassador);
         }
 
         [Fact]

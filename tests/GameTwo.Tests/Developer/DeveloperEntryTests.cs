@@ -76,7 +76,9 @@ namespace GameTwo.Tests.Developer
             Assert.InRange(color.EaseColor().g, 0.3f, 0.7f);
             Assert.InRange(vector.EaseVector().z, 2f, 4f);
 
-            Run(4f);
+            Run(1.5f); // back and forth once, and on its way back again
+            Assert.InRange(Host.Find("TimerInterpolationTest").transform.position.x, 3f, 7f);
+            Run(2.5f);
             Assert.Contains(_log, line => line.StartsWith("Timer Elapsed"));
             Assert.Contains("Game has started.", _log);
             Assert.Matches("^(29|30) FPS$", Host.Find("Canvas/FPS").GetComponent<Text>().text);

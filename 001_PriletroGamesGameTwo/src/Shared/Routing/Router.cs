@@ -98,6 +98,7 @@ namespace Priletro.Games.GameTwo.Shared.Routing
             }
 
             RouteTypes[] arr = _history.ToArray();
+            System.Array.Reverse(arr);
             _history.Clear();
             
             foreach (RouteTypes route in arr)
@@ -174,7 +175,7 @@ namespace Priletro.Games.GameTwo.Shared.Routing
 			// then None. Close pops None and then Menu, makes Menu active and pushes it again.
 			// Only the overlay is turned off, because Menu was never turned off when the overlay
 			// opened.
-			if (newRoute.Type == RouteTypes.Close && currentRouteTarget.IsOverlay)
+			if (newRoute.Type == RouteTypes.Close && currentRouteTarget != null && currentRouteTarget.IsOverlay)
 			{
 				currentRouteTarget.Off(e);
 				
@@ -186,7 +187,7 @@ namespace Priletro.Games.GameTwo.Shared.Routing
 			{
                 nextRouteTarget.On(e);
                 
-                if (currentRouteTarget.IsNestedRouteTarget)
+                if (currentRouteTarget != null && currentRouteTarget.IsNestedRouteTarget)
                 {
                     currentRouteTarget.Off(e);
                 }
@@ -212,7 +213,7 @@ namespace Priletro.Games.GameTwo.Shared.Routing
 
         private bool QuitApplication(IRoute route)
         {
-            return route.Type == RouteTypes.Back && _history.Count == 0 && _activeRouteTarget.RouteType == DefaultRoute;
+            return route.Type == RouteTypes.Back && _history.Count == 0 && _activeRouteTarget != null && _activeRouteTarget.RouteType == DefaultRoute;
         }
 
 		private bool IsMetaRoute(IRoute route)
@@ -257,6 +258,10 @@ namespace Priletro.Games.GameTwo.Shared.Routing
                 {
                     while (first == RouteTypes.None)
                     {
+                        if (_history.Count <= 0)
+                        {
+                            return DefaultRoute;
+                        }
                         first = _history.Pop();
                     }
                 }

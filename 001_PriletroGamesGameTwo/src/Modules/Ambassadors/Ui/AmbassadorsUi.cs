@@ -179,6 +179,7 @@ namespace Priletro.Games.GameTwo.Modules.Ambassadors.Ui
             {
                 if (AmbassadorElements[i].Ambassador == ambassador)
                 {
+                    SelectedIndex = i;
                     SelectToggle(i);
                 }
                 else

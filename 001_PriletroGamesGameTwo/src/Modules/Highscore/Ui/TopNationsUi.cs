@@ -24,6 +24,8 @@ namespace Priletro.Games.GameTwo.Modules.Highscore.Ui
 
         private NationElementAnimationSettings animationSettings;
 
+        private ITimer timer;
+
         public void Show(Single startDelay, NationElementAnimationSettings settings)
         {
             animationSettings = settings;
@@ -34,7 +36,7 @@ namespace Priletro.Games.GameTwo.Modules.Highscore.Ui
                 return;
             }
 
-            TimerFactory.Instance.CreateTimer(TimerType.Realtime, startDelay, OnStartAnimation);
+            timer = TimerFactory.Instance.CreateTimer(TimerType.Realtime, startDelay, OnStartAnimation);
         }
 
         public void Reset()
@@ -71,6 +73,8 @@ namespace Priletro.Games.GameTwo.Modules.Highscore.Ui
 
         public void Skip()
         {
+            timer?.Stop();
+
             PointsText.CrossFadeAlpha(1f, 0f, true);
             NationImage.CrossFadeAlpha(1f, 0f, true);
 
