@@ -115,5 +115,18 @@ namespace GameTwo.Tests.Ambassadors
             skills.ActivateSkill((AmbassadorTypes)(int)(object)AmbassadorTypes.GeertDeVlieger); // as GameController.AmbassadorChanged
             Assert.Equal((0.5f, 0.3f), (ball.AirControlFactor, (float)score.MultiplierIncreasePerCcc));
         }
+
+        [Fact]
+        public void SwitchingToAnAmbassadorListedBeforeKeepsItsSkillOfTheSameKind()
+        {
+            var ball = new BallSettings { AirControlFactor = 0.5f };
+            var skills = new SkillController(new[] {
+                new SkillConfig { Ambassador = AmbassadorTypes.PeterSchmeichel, Properties = new[] { new SkillProperty { Type = SkillProperty.PropertyType.AirControl, Value = 0.9f } } },
+                new SkillConfig { Ambassador = AmbassadorTypes.GeertDeVlieger, Properties = new[] { new SkillProperty { Type = SkillProperty.PropertyType.AirControl, Value = 0.7f } } } },
+                ball, new TimeScaleSettings(), new ScoreSettings());
+            skills.ActivateSkill(AmbassadorTypes.GeertDeVlieger);
+            skills.ActivateSkill(AmbassadorTypes.PeterSchmeichel);
+            Assert.Equal(0.9f, ball.AirControlFactor);
+        }
     }
 }

@@ -255,5 +255,29 @@ namespace GameTwo.Tests.CoreGame
             Boot(beforeRun: () => { GameStats.Instance.RunType = RunTypes.Training; GameStats.Instance.TrackListId = 1; });
             Assert.Equal("Blocks", Host.Find("Tracks/Spawned-Track-0").GetComponent<Track>().PrefabName);
         }
+
+        [Fact]
+        public void RestartingWithAnExtraLifeStartsAgainWithThreeLivesAndLosesNone()
+        {
+            Start();
+            Spawn("ExtraLife", 3);
+            Run(0.6f);
+            Assert.Equal(4, Game.Lives);
+            Host.Click("PauseButton");
+            Host.DescribeScreen(); // forgets the sounds heard so far
+            Host.Click("RestartButton");
+            Run(0.1f);
+            Assert.Equal(("Starting", 3), (_state, Game.Lives));
+            Assert.DoesNotContain("AudioManager/LiveLost", Host.DescribeScreen());
+        }
+
+        [Fact]
+        public void ALongRunGoesOnWhenTheGeneratedTrackIdsAreUsedUp()
+        {
+            // a buffer of one id is used up as soon as a buffer of hundreds is in a long run
+            Boot(beforeRun: () => { TrackGenerator.GetInstance().Configuration.GeneratedIdBufferLength = 1; MainComponent.GetInstance().Context.GetProxy<CoreGameProxy>().ModuleRange = 1; });
+            Host.Press(360, 200);
+            Until(() => Host.Find("Tracks/Spawned-Track-3") != null);
+        }
     }
 }

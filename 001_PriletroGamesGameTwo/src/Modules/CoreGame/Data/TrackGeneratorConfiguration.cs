@@ -67,6 +67,12 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Data
                 return _currentTrackList.Tracks[index];
             }
 
+            if (_generatedTrackIds.Count == 0)
+            {
+                // the buffer is used up: the used ids come round again in the same order
+                _generatedTrackIds = _usedTrackIds;
+                _usedTrackIds = new Queue<int>();
+            }
             int next = _generatedTrackIds.Dequeue();
            
              

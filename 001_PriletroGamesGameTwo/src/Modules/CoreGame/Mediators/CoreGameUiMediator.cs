@@ -80,10 +80,10 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Mediators
             if (null == _gameController)
             {
                 _gameController = Object.FindObjectOfType<GameController>();
+                SubscribeToGameControllerEvents();
             }
 
             SubscribeToUiEvents();
-            SubscribeToGameControllerEvents();
 
             _gameController.Initialize(Context);
 
@@ -93,6 +93,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Mediators
 
         private void SubscribeToUiEvents()
         {
+            Ui.PauseClicked -= Ui_PauseClicked;
             Ui.PauseClicked += Ui_PauseClicked;
         }
 

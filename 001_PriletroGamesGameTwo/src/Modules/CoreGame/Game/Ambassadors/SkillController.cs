@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Priletro.Games.GameTwo.Modules.Ambassadors;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Ambassadors.Skills;
 using Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements;
@@ -19,7 +20,8 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Ambassadors
 
         public void ActivateSkill(AmbassadorTypes ambassador)
         {
-            foreach (var type in ambassadorSkillMap.Keys)
+            // the chosen skills come last, so no other skill's restored default overwrites them
+            foreach (var type in ambassadorSkillMap.Keys.OrderBy(t => t == ambassador))
             {
                 ambassadorSkillMap[type].IsActive = type == ambassador;
             }

@@ -273,6 +273,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core {
   
 
         public void ResetGame() {
+            _lives = 0; //count up to the initial lives, so extra lives above them are not taken as a lost life
             Lives = initialLives;
 
             Ball.Reset();
@@ -286,8 +287,12 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core {
         }
 
         public void Destroy() {
+            if (!IsInitialized) {
+                return;
+            }
             IsInitialized = false;
 
+            _lives = 0; //count up to the initial lives, so extra lives above them are not taken as a lost life
             Lives = initialLives;
 
             _scoreController.FinishCombo();

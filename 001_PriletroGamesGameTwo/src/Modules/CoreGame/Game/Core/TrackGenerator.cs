@@ -339,7 +339,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core
 
         private void ClearListeners()
         {
-            // TutorialTracksEnded is not cleared here and keeps its listeners.
+            TutorialTracksEnded = null;
             BorderCrossed = null;
             TrackEntered = null;
             TrackSpawned = null;

@@ -126,7 +126,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.BallController
                 : MathUtils.CalculateForceBasedOnResolution(point.y, controlScreenSpace, ball.Velocity.z);
             var forcedX = ball.Velocity.x;
 
-            if (ball.IsGrounded == false)
+            if (ball.IsGrounded == false && JumpState != JumpState.TakeOff)
             {
                 forcedForward = ball.RigidbodyVelocity.z;
                 // air control
