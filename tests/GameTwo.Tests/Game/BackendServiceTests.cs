@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using Priletro.Games.GameTwo.Shared;
@@ -43,6 +44,20 @@ namespace GameTwo.Tests.Game
                 main.Context.ExecuteSynchronized();
                 Assert.Equal(new[] { "succeeded Ping 200", "failed Games 500" }, calls);
             }
+        }
+
+        [Fact]
+        public void TheLoginIsLoggedWithoutItsPassword()
+        {
+            Host.Reset();
+            new GameObject("Main").AddComponent<MainComponent>().ProjectInformation.URL = "http://127.0.0.1:9";
+            var log = new List<string>();
+            Action<LogType, string> record = (type, message) => log.Add(message);
+            Host.LogWritten += record;
+            try { BackendService.GetInstance().Login("player", "s3cret&pw"); }
+            finally { Host.LogWritten -= record; }
+            Assert.Equal(2, log.Count(line => line.Contains("grant_type=password&username=player&password=***")));
+            Assert.DoesNotContain(log, line => line.Contains("s3cret"));
         }
     }
 }

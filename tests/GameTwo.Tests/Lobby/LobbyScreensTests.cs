@@ -8,6 +8,7 @@ using Priletro.Games.GameTwo.Modules.CoreGame.Sound;
 using Priletro.Games.GameTwo.Modules.Lobby.Data;
 using Priletro.Games.GameTwo.Modules.Lobby.Proxies;
 using Priletro.Games.GameTwo.Shared;
+using Priletro.Games.GameTwo.Shared.Proxies;
 using Priletro.Games.GameTwo.Shared.Routing;
 using Tordedex.Library.Utils;
 using UnityEngine;
@@ -27,13 +28,15 @@ namespace GameTwo.Tests.Lobby
 
         private readonly HttpListener _server = new HttpListener();
         private readonly List<string> _log = new List<string>();
+        private readonly string _url;
+        private (string path, int status, string text) _failing; // a path the server answers with this status and text
 
         public LobbyScreensTests()
         {
             Host.EchoLog = false;
             Host.LogWritten += OnLog;
             Load(Path.GetTempFileName()); // a later start: the lobby, not the tutorial
-            MainComponent.GetInstance().ProjectInformation.URL = Serve();
+            MainComponent.GetInstance().ProjectInformation.URL = _url = Serve();
             RunUntil(() => Active == RouteTypes.Welcome);
         }
 
@@ -134,7 +137,22 @@ namespace GameTwo.Tests.Lobby
             Assert.True(Host.QuitRequested);
         }
 
-
+        [Theory]
+        [InlineData("/v1/auth/register", 500, "{}", true)] // no account: offline, as with no server
+        [InlineData("/oauth/token", 500, "{}", false)]
+        [InlineData("/v1/gametwo/connect/facebook/", 500, "{}", false)]
+        [InlineData("/v1/auth/register", 200, "{'accountUser':'u1','accountPassword':'p1','game':{'uuid':'5d1c7a52-3b8e-4c43-9a51-6f0e2f0b7a11'}}", false)] // no url or minimum version
+        public void AStartWhoseLogonStepFailsOrHasNoGameUrlStillReachesTheLobby(string path, int status, string text, bool offline)
+        {
+            _failing = (path, status, text);
+            Load(Path.GetTempFileName());
+            MainComponent.GetInstance().ProjectInformation.URL = _url;
+            RunUntil(() => Active == RouteTypes.Welcome || Active == RouteTypes.Lobby);
+            if (Active == RouteTypes.Welcome) Host.Click("WelcomeUi/ContinueButton");
+            Run(0.5f);
+            Assert.Equal(RouteTypes.Lobby, Active);
+            Assert.Equal(offline, MainComponent.GetInstance().Context.GetProxy<BackendProxy>().IsOffline);
+        }
 
         private void OnLog(UnityEngine.LogType type, string message) { lock (_log) _log.Add(message); }
 
@@ -156,6 +174,7 @@ namespace GameTwo.Tests.Lobby
                     path == "/v1/auth/register" ? "{'accountUser':'u1','accountPassword':'p1','game':{'uuid':'5d1c7a52-3b8e-4c43-9a51-6f0e2f0b7a11','packageName':'p','name':'GameTwo','url':'" + prefix + "','minClientVersion':'1.0.0'}}" :
                     path == "/oauth/token" ? "{'access_token':'t1','token_type':'bearer','expires_in':3600,'refresh_token':'r1'}" :
                     path == "/v1/gametwo/welcome" ? Welcome : null;
+                if (_failing.path != null && path.Contains(_failing.path)) return (_failing.status, _failing.text.Replace('\'', '"'));
                 return (text == null ? 404 : 200, (text ?? "{}").Replace('\'', '"'));
             }, (request, response) => response.Headers["X-Server-Version"] = "9.9").TrimEnd('/');
         }

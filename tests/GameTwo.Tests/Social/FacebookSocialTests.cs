@@ -111,6 +111,18 @@ namespace GameTwo.Tests.Social
                 && l.Contains("\"link_description\":\"I scored 12.345 points in GameTwo! Can you beat me?\""));
         }
 
+        [Fact]
+        public void AProfileRequestThatFailsKeepsTheProfile()
+        {
+            _nation = "nl";
+            Start(facebookSession: true);
+            var profile = Proxy<FacebookApiProxy>().FacebookProfile;
+            Assert.Equal("Stand-in User", profile.Name);
+            FB.LogOut(); // the session is gone: the graph request fails
+            Proxy<FacebookApiProxy>().GetProfile();
+            Assert.Equal(("Stand-in User", "100000000000001"), (profile.Name, profile.Id));
+        }
+
         [Theory]
         [InlineData(3600, 60)]
         [InlineData(30, 2)] // a life within the 5-minute margin: the fresh token is not refreshed at the start

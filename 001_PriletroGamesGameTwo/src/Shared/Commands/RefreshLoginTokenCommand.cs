@@ -2,8 +2,7 @@
  * Handles the RefreshLoginTokenCommand note in the Main context. It asks the backend for a login
  * refresh only when an access token exists and WillExpireSoon is true. The command registers
  * itself as that request's state listener, so the inherited Succeeded and Failed handlers log the
- * result and call OnExecuted again. Whenever the proxy and token model exist, it calls OnExecuted
- * right away, whether or not a request was sent.
+ * result and call OnExecuted. When no request is sent, it calls OnExecuted right away.
  */
 using UnityEngine;
 using System;
@@ -63,18 +62,24 @@ namespace Priletro.Games.GameTwo.Shared.Commands
 			
 			Debug.Log("RefreshLoginTokenCommand.Execute()");
 
-			// With no proxy or no token model, Execute returns before OnExecuted, so the command
-			// is not marked finished.
-			if (BackendProxy == null) return;
-			if (BackendProxy.OAuthTokenDataModel == null) return;
+			// With no proxy or no token model there is nothing to refresh, and the command
+			// finishes at once.
+			if (BackendProxy == null || BackendProxy.OAuthTokenDataModel == null)
+			{
+				OnExecuted();
+				return;
+			}
 			
+			// A refresh finishes the command through the inherited Succeeded or Failed.
 			if (!String.IsNullOrEmpty(BackendProxy.OAuthTokenDataModel.AccessToken) &&
 			    BackendProxy.OAuthTokenDataModel.WillExpireSoon)
 			{
 				BackendProxy.LoginRefresh().AddRequestStateListener(this);
 			}
-			
-			OnExecuted();
+			else
+			{
+				OnExecuted();
+			}
 		}
 	}
 }

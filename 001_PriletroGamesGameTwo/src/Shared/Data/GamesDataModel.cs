@@ -55,7 +55,7 @@ namespace Priletro.Games.GameTwo.Shared.Data
             Uuid = data.Uuid;
             PackageName = data.PackageName;
             Name = data.Name;
-            Url = new Uri(data.Url);
+            Url = null == data.Url ? null : new Uri(data.Url);
             MinClientVersion = new VersionInformation(data.MinClientVersion);
         }
 

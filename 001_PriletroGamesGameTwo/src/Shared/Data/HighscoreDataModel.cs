@@ -154,7 +154,8 @@ namespace Priletro.Games.GameTwo.Shared.Data
                        ModuleRange = ModuleRange,
                        Stats = Stats.Clone() as HighscoreStatsDataModel,
                        NationContribution = NationContribution,
-                       NationContributionLimitReached = NationContributionLimitReached
+                       NationContributionLimitReached = NationContributionLimitReached,
+                       MaxContributionCount = MaxContributionCount
                    };
         }
 

@@ -236,6 +236,11 @@ namespace Priletro.Games.GameTwo.Shared.Proxies {
         }
 
         private void GetProfileCallback(IGraphResult result) {
+            // a failed request (no network, an expired token) keeps the profile as it was
+            if (!string.IsNullOrEmpty(result.Error)) {
+                return;
+            }
+
             var dictionary = (Json.Deserialize(result.RawResult) as IDictionary);
             FacebookProfile.Id = (string) dictionary["id"];
             FacebookProfile.Locale = (string) dictionary["locale"];

@@ -2,6 +2,7 @@ using System;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Text.RegularExpressions;
 using Priletro.Games.GameTwo.Shared.Base;
 using UnityEngine;
 using Tordedex.Library.Web;
@@ -63,12 +64,12 @@ namespace Priletro.Games.GameTwo.Shared.Services {
         }
 
         protected virtual RequestState ExecuteRequest<TData, TReturn>(string requestId, string url, TData data, string method = null) {
-            Debug.LogWarning(GetType().Name + ".ExecuteRequest( " +
+            Debug.LogWarning(HidePassword(GetType().Name + ".ExecuteRequest( " +
                 "requestId: '" + requestId + "', " +
                 "url: '" + url + "', " +
                 "method: '" + method + "', " +
                 "data: " + data + " " +
-                ")");
+                ")"));
 
             var request = new Tordedex.Library.Web.WebRequest(url);
             var state = new RequestState(request, requestId);
@@ -118,7 +119,7 @@ namespace Priletro.Games.GameTwo.Shared.Services {
             else {
                 serializedData = Serializer.Serialize(data);
             }
-            Debug.Log(serializedData);
+            Debug.Log(HidePassword(serializedData));
 
             var bytes = Encoding.UTF8.GetBytes(serializedData);
             if (Encrypter != null) {
@@ -130,6 +131,13 @@ namespace Priletro.Games.GameTwo.Shared.Services {
             }
 
             request.Body = bytes;
+        }
+
+        /// <summary>
+        /// The form field password=... with its value hidden, for the log.
+        /// </summary>
+        private static string HidePassword(string text) {
+            return Regex.Replace(text, @"(?<=\bpassword=)[^&\s]*", "***");
         }
 
         protected virtual T GetPrepareData<T>(string data) {

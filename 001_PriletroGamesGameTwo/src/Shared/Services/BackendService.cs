@@ -59,8 +59,8 @@ namespace Priletro.Games.GameTwo.Shared.Services
         {
             ContentType = "application/x-www-form-urlencoded";
 
-            // Uses the refresh_token grant against the same token endpoint as Login.
-            string strData = String.Format("grant_type=refresh_token&refresh_token={0}", refreshToken);
+            // Uses the refresh_token grant against the same token endpoint as Login, escaped as there.
+            string strData = String.Format("grant_type=refresh_token&refresh_token={0}", Uri.EscapeDataString(refreshToken ?? ""));
             return ExecuteRequest<string, OAuthTokenDataModelTransferObject>("Token", ProjectInformation.URL + "/oauth/token", strData, "POST");
         }
 

@@ -2,7 +2,8 @@
  * Asks the backend for the player's optional social-network link and reports completion when the
  * link is found. A 404 or 412 answer is treated as "no link": the stored Facebook profile is
  * marked as not logged in and the command still completes, so a missing link does not stop
- * startup.
+ * startup. Any other failure completes through the base failure handling. With no game url from
+ * the register it completes without asking.
  */
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Commands;
@@ -49,6 +50,13 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Commands.Logon
 
             Debug.Log("FacebookConnectServiceCommand.Execute()");
 
+            // Without a game url from the register there is no link to ask for.
+            if (BackendProxy.GamesDataModel.Url == null)
+            {
+                OnExecuted();
+                return;
+            }
+
             // The command itself is passed as the request's listener, so the backend's answer
             // arrives in Succeeded or Failed below.
             BackendProxy.LoadFacebookConnect(this);
@@ -66,7 +74,7 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Commands.Logon
 
             bool notFound = (int)response.HttpStatus == 404;
             bool preconditionFailed = (int)response.HttpStatus == 412;
-            // Any other status skips this block, and this method then makes no OnExecuted call.
+            // Any other status skips this block and completes through the base Failed.
             if (notFound || preconditionFailed)
             {
                 //Optional, we can ignore it
@@ -76,6 +84,10 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Commands.Logon
                 Debug.LogWarning("No facebook connection found for this user");
 
                 OnExecuted();
+            }
+            else
+            {
+                base.Failed(requeststate, eventArgs);
             }
         }
     }

@@ -68,8 +68,9 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Commands.Logon
 
         public override void Failed(RequestState requeststate, WebRequestEventArgs eventArgs)
         {
-            // Only logs the message; base.Failed is not called here.
+            // Logs the message and completes, so the logon goes on without a token.
             Debug.LogError(this + ".Failed() message: " + requeststate.Response.Message);
+            OnExecuted();
         }
     }
 }

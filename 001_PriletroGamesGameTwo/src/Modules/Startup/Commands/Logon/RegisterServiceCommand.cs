@@ -2,7 +2,8 @@
  * Registers the device and the game with the backend before login. Execute builds a device model
  * from the platform data and a game model from the project's own id, sends both in one Register
  * request and listens for the answer. On success it compares the client version with the minimum
- * the backend reports, logs when the client is older, and completes either way.
+ * the backend reports, logs when the client is older, and completes either way. A failed request
+ * marks the backend offline and completes too.
  */
 using System;
 using System.Security.Cryptography;
@@ -120,7 +121,10 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Commands.Logon
 
         public override void Failed(RequestState requeststate, WebRequestEventArgs eventArgs)
         {
+            // Without an account the game goes on offline, as after a failed ping.
+            BackendProxy.IsOffline = true;
             Debug.LogError(this + ".Failed() message: " + requeststate.Response.Message);
+            OnExecuted();
         }
     }
 }
