@@ -2,6 +2,7 @@
 // Settings (environment variables, read at each call):
 //   FB_STANDIN_USER_ID    the stand-in user's id            (default "100000000000001")
 //   FB_STANDIN_USER_NAME  the stand-in user's name          (default "Stand-in User")
+//   FB_STANDIN_USER_LOCALE  the stand-in user's locale      (default "en_US")
 //   FB_STANDIN_CANCEL=1   login is cancelled by the user    (no token)
 //   FB_STANDIN_LOGGED_IN=1  FB.Init finds a saved session   (as if logged in at an earlier start)
 // All callbacks run synchronously, before the call returns, on the caller's thread.
@@ -23,6 +24,7 @@ namespace Facebook.Unity {
 
         internal static string UserId => Setting("FB_STANDIN_USER_ID", "100000000000001");
         internal static string UserName => Setting("FB_STANDIN_USER_NAME", "Stand-in User");
+        internal static string UserLocale => Setting("FB_STANDIN_USER_LOCALE", "en_US");
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null) {
             IsInitialized = true;
@@ -56,7 +58,7 @@ namespace Facebook.Unity {
             Log("LogOut");
         }
 
-        // Answers "me" and "me?fields=..." with fields among id and name, for the logged-in user.
+        // Answers "me" and "me?fields=..." with fields among id, name and locale, for the logged-in user.
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback) {
             Result result;
             string path = query ?? "", fields = "id,name";
@@ -68,11 +70,11 @@ namespace Facebook.Unity {
             var names = fields?.Split(',').Select(f => f.Trim()).ToArray();
             if (!IsLoggedIn) {
                 result = Result.Failed("not logged in");
-            } else if (path.Trim('/') != "me" || names == null || names.Any(f => f != "id" && f != "name")) {
-                result = Result.Failed("the stand-in answers only me?fields=id,name, not '" + query + "'");
+            } else if (path.Trim('/') != "me" || names == null || names.Any(f => f != "id" && f != "name" && f != "locale")) {
+                result = Result.Failed("the stand-in answers only me?fields=id,name,locale, not '" + query + "'");
             } else {
                 var answer = new Dictionary<string, object>();
-                foreach (var f in names) { answer[f] = f == "id" ? (object)AccessToken.CurrentAccessToken.UserId : UserName; }
+                foreach (var f in names) { answer[f] = f == "id" ? (object)AccessToken.CurrentAccessToken.UserId : f == "locale" ? UserLocale : UserName; }
                 result = new Result(answer);
             }
             Log("API " + method + " " + query + " -> " + result);

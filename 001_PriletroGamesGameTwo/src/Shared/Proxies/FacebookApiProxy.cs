@@ -31,6 +31,7 @@ namespace Priletro.Games.GameTwo.Shared.Proxies {
 
         private readonly string[] _apiQueryFields = new[] {
             "id",
+            "locale",
             "name"
         };
 

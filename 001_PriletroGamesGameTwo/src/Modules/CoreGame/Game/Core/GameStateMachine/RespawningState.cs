@@ -58,6 +58,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameStateMachine
         public override void OnExit()
         {
             base.OnExit();
+            InputHandler.Instance.Swiping -= OnStarting;
 
             Context.GameCamera.Continue();
         }
