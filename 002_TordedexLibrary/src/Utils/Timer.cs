@@ -32,14 +32,14 @@ namespace Tordedex.Library.Utils
     ///   Create a timer
     /// </summary>
     /// <param name="interval">Interval between tick</param>
-    /// <param name="reputations">Number of tick</param>
+    /// <param name="repetitions">Number of tick</param>
     /// <param name="tickHandler">Tick handle</param>
     /// <param name="elapsedHandler">time handler</param>
     /// <returns>TimerObject</returns>
-    public static TimerObject Create(int interval, int reputations = 1, TimerTickEventHandler tickHandler = null, TimerTickEventHandler elapsedHandler = null)
+    public static TimerObject Create(int interval, int repetitions = 1, TimerTickEventHandler tickHandler = null, TimerTickEventHandler elapsedHandler = null)
     {
       // Passes delay 0 and autoStart false, so the handlers are attached before Start runs.
-      var timer = Create(interval, reputations, 0, false);
+      var timer = Create(interval, repetitions, 0, false);
 
       if (tickHandler != null)
         timer.Ticked += tickHandler;
@@ -54,19 +54,19 @@ namespace Tordedex.Library.Utils
     ///   Create a timer
     /// </summary>
     /// <param name="interval"></param>
-    /// <param name="reputations"></param>
+    /// <param name="repetitions"></param>
     /// <param name="delay"></param>
     /// <param name="autoStart"></param>
     /// <returns></returns>
     /// <exception cref="InvalidOperationException">When the timer has not be initialized</exception>
-    public static TimerObject Create(int interval, int reputations = 1, int delay = 0, bool autoStart = false)
+    public static TimerObject Create(int interval, int repetitions = 1, int delay = 0, bool autoStart = false)
     {
       // Checked first because TimerObject.Start reads the clock time, and Initialize is what sets
       // it.
       if (!GetInstance().IsInitialized)
         throw new InvalidOperationException("The Timer must be initialized to create TimerObject.");
 
-      var timerObject = new TimerObject(interval, reputations, delay);
+      var timerObject = new TimerObject(interval, repetitions, delay);
 
       GetInstance().Add(timerObject);
 
@@ -188,7 +188,7 @@ namespace Tordedex.Library.Utils
       public event TimerTickEventHandler Ticked;
       
       /// <summary>
-      ///   Event raised when the timer has finished his reputation
+      ///   Event raised when the timer has finished his repetitions
       /// </summary>
       public event TimerTickEventHandler Elapsed;
 
@@ -243,7 +243,7 @@ namespace Tordedex.Library.Utils
 
       private float _lastTick = 0;
       private readonly float _delay;
-      private readonly int _reputations;
+      private readonly int _repetitions;
       private float _lastTickTime;
       private float _lastTickDelta;
       private bool _started;
@@ -254,15 +254,15 @@ namespace Tordedex.Library.Utils
       ///   Constructor by default
       /// </summary>
       /// <param name="interval"></param>
-      /// <param name="reputations"></param>
+      /// <param name="repetitions"></param>
       /// <param name="delay"></param>
-      internal TimerObject(int interval, int reputations, int delay)
+      internal TimerObject(int interval, int repetitions, int delay)
       {
         // Arguments are milliseconds: 250 gives an interval of 0.25 and 0 gives the 0.01 floor;
         // repetitions below 1 become 1 and a negative delay becomes 0.
         Interval = Math.Max(interval / 1000f, 0.01f);
         TickDelta = 0;
-        _reputations = Math.Max(reputations, 1);
+        _repetitions = Math.Max(repetitions, 1);
         _delay = Math.Max(delay / 1000f, 0);
       }
 
@@ -285,7 +285,7 @@ namespace Tordedex.Library.Utils
         StartTime = GetInstance()._tickTime;
         // E.g. start at 10 with delay 500, interval 250 and 4 repetitions gives EndTime 10 + 0.5 +
         // 1 = 11.5.
-        EndTime = StartTime + _delay + (Interval * _reputations);
+        EndTime = StartTime + _delay + (Interval * _repetitions);
       }
 
       /// <summary>
@@ -324,7 +324,7 @@ namespace Tordedex.Library.Utils
       internal bool IsElapsed(float lastTickUpdate)
       {
         // The clock time is unused; only the count of ticks decides.
-        return Ticks >= _reputations;
+        return Ticks >= _repetitions;
       }
 
       /// <summary>
