@@ -92,7 +92,7 @@ namespace Tordedex.Oase.Reflections
                 foreach( FactoryEntryAttribute attrib in targetType.GetCustomAttributes( factoryEntryAttributeType,
                                                                                          false ) )
                 {
-                    int i = entryAttributesCount++;
+                    entryAttributesCount++;
 
                     debugMessage += "\t\t\t\tInterest.ContextIdentifier: '" + attrib.ContextIdentifier + "';\n"
                                     + "\t\t\t\tContext.Identifier: '" + Context.Identifier + "';\n";
@@ -166,7 +166,7 @@ namespace Tordedex.Oase.Reflections
                             !attrib.ContextIdentifier.Equals( Context.Identifier ) )
                             continue;
 
-                        int i = interestAttributesCount++;
+                        interestAttributesCount++;
 
                         debugMessage += "\t\t\t  +\t  register for NoteType: '" + attrib.NoteType + "';\n";
 
