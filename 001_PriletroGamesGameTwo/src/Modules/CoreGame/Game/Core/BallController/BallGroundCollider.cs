@@ -48,9 +48,9 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.BallController
             transform.position = position;
         }
 
-        private void SpecialSurfaceEnter(INotification obj)
+        private void SpecialSurfaceEnter(INotification note)
         {
-            var data = (TrackSurfaceData)obj.Data;
+            var data = (TrackSurfaceData)note.Data;
             groundCollider.material = data.PhysicsMaterial;
         }
 

@@ -223,13 +223,13 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements
             }
         }
 
-        private void Restart(INotification obj)
+        private void Restart(INotification note)
         {
             MagnetBall.Reset();
-            ResetSurfaceEffects(obj);
+            ResetSurfaceEffects(note);
         }
 
-        private void ResetSurfaceEffects(INotification obj)
+        private void ResetSurfaceEffects(INotification note)
         {
             DisableSurfaceEffects();
         }
