@@ -156,11 +156,11 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core
             BorderPosition = Configuration.StartTrack.TrackPrefab.ZTiles + Configuration.TrackGroupCount * _trackModuleLength;
         }
 
-        public void Update(Vector3 distance)
+        public void Update(Vector3 position)
         {
             // On crossing, the border moves one full group further; with the numbers above it
             // moves to 1640. Only one border is handled per call.
-            if (distance.z >= BorderPosition)
+            if (position.z >= BorderPosition)
             {
                 BorderPosition += Configuration.TrackGroupCount * _trackModuleLength;
                 OnBorderCrossed();
@@ -370,10 +370,10 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core
                 // built by PrepareNextCountry, which must have run first.
                 if (_specialSpawns.Count > 0)
                 {
-                    var gO = _specialSpawns.Dequeue();
-                    if (gO != null)
+                    var specialPrefab = _specialSpawns.Dequeue();
+                    if (specialPrefab != null)
                     {
-                        var go = (GameObject)UnityEngine.Object.Instantiate(gO, spawnSlot.transform.position, Quaternion.identity);
+                        var go = (GameObject)UnityEngine.Object.Instantiate(specialPrefab, spawnSlot.transform.position, Quaternion.identity);
                         go.transform.parent = spawnSlot.transform;
                     }
                     else if(Configuration.SpecialSpawnConfiguration.SpecialReplacer != null)
@@ -464,8 +464,8 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core
             RespawnPosition = Vector3.zero;
             _lastSpawnedTrackConfiguration = null;
             Configuration.Reset();
-            // Uses the same formula as Initialize, with the module length written out as 160.
-            BorderPosition = Configuration.StartTrack.TrackPrefab.ZTiles + Configuration.TrackGroupCount * 160;
+            // Uses the same formula as Initialize.
+            BorderPosition = Configuration.StartTrack.TrackPrefab.ZTiles + Configuration.TrackGroupCount * _trackModuleLength;
         }
 
 
