@@ -271,7 +271,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core
             // like a normal piece.
             if (null == RespawnTrack)
             {
-                RespawnTrack = UnityEngine.Object.Instantiate(Configuration.RespawnTrack.TrackPrefab, Vector3.zero, Quaternion.identity) as Track;
+                RespawnTrack = UnityEngine.Object.Instantiate(Configuration.RespawnTrack.TrackPrefab, Vector3.zero, Quaternion.identity);
                 RespawnTrack.Recycle = true;
             }
 
@@ -292,7 +292,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core
 
         protected void SpawnTrack(TrackConfiguration trackConfig, bool startTrack = false)
         {
-            var track = UnityEngine.Object.Instantiate(trackConfig.TrackPrefab, SpawnPosition, Quaternion.identity) as Track;
+            var track = UnityEngine.Object.Instantiate(trackConfig.TrackPrefab, SpawnPosition, Quaternion.identity);
 
             // The start piece stays bare; every other piece is dressed before it is initialized.
             if (!startTrack)
@@ -373,12 +373,12 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core
                     var specialPrefab = _specialSpawns.Dequeue();
                     if (specialPrefab != null)
                     {
-                        var go = (GameObject)UnityEngine.Object.Instantiate(specialPrefab, spawnSlot.transform.position, Quaternion.identity);
+                        var go = UnityEngine.Object.Instantiate(specialPrefab, spawnSlot.transform.position, Quaternion.identity);
                         go.transform.parent = spawnSlot.transform;
                     }
                     else if(Configuration.SpecialSpawnConfiguration.SpecialReplacer != null)
                     {
-                        var go = UnityEngine.Object.Instantiate(Configuration.SpecialSpawnConfiguration.SpecialReplacer, spawnSlot.transform.position, Quaternion.identity) as GameObject;
+                        var go = UnityEngine.Object.Instantiate(Configuration.SpecialSpawnConfiguration.SpecialReplacer, spawnSlot.transform.position, Quaternion.identity);
                         go.transform.parent = spawnSlot.transform;
                     }
                 }
@@ -433,7 +433,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core
             SpawnedCountries.Enqueue(CountryConfiguration.GetCountryData(_countryCode));
             // The border is parented to the given piece, so it moves and is destroyed together
             // with that piece.
-            var instance = (CountryDecoration)UnityEngine.Object.Instantiate(EnvironmentConfiguration.CountryBorderPrefab, currentTrack.transform.position, Quaternion.identity);
+            var instance = UnityEngine.Object.Instantiate(EnvironmentConfiguration.CountryBorderPrefab, currentTrack.transform.position, Quaternion.identity);
             instance.transform.parent = currentTrack.transform;
             if(isStartTrack) instance.transform.localPosition = new Vector3(0,0,-140);
             instance.SetTextures(CountryConfiguration.GetBallTexture(_countryCode), CountryConfiguration.GetCountryBorderTexture(_countryCode));

@@ -14,7 +14,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Scoring
     {
         private ITimer comboTimer;
         private ComboSettings comboSettings;
-        private float nextMultiplier = (float)GameStats.Instance.Score.CoinCombo.Multiplier;
+        private float nextMultiplier = GameStats.Instance.Score.CoinCombo.Multiplier;
 
         public float CurrentMultiplier
         {
@@ -92,7 +92,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Scoring
             } catch (System.Exception ex) {
                 Debug.LogError ("Handled exception " + ex.Message + "\n" + ex.StackTrace);
             }
-            nextMultiplier = (float)GameStats.Instance.Score.CoinCombo.Multiplier;
+            nextMultiplier = GameStats.Instance.Score.CoinCombo.Multiplier;
         }
 
         public override void Execute(Tordedex.Oase.Notifications.INotification executionData)

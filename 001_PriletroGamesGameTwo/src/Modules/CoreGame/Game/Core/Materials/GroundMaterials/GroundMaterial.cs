@@ -27,7 +27,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Materials.GroundMate
                     return;
                 }
 
-                var particles = (GameObject) Instantiate(CollisionParticlePrefab, coll.contacts[0].point, Quaternion.identity);
+                var particles = Instantiate(CollisionParticlePrefab, coll.contacts[0].point, Quaternion.identity);
                 Destroy(particles, 2);
             }
         }
