@@ -261,8 +261,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core {
         private ControlPad CreateControlPad() {
             float screenMin = Camera.main.WorldToScreenPoint(new Vector3(GameSettings.Ball.MinimumWorldPositionX, Ball.transform.position.y, Ball.transform.position.z)).x;
             float screenMax = Camera.main.WorldToScreenPoint(new Vector3(GameSettings.Ball.MaximumWorldPositionX, Ball.transform.position.y, Ball.transform.position.z)).x;
-            ControlPad result = ControlPad.CalculateControlPad(GameSettings.ControlPadSettings, screenMin, screenMax);
-            return result;
+            return ControlPad.CalculateControlPad(GameSettings.ControlPadSettings, screenMin, screenMax);
         }
 
         public void UpdateBallMarker() {
@@ -334,11 +333,11 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core {
         public TimerEventHandler TimerTrigger(GameTrigger trigger, GameTriggerArgs args = null){
             try {
                 if (args == null) {
-                    return (objectData) => {
+                    return (timer) => {
                         sm.Trigger(trigger);
                     };
                 } else {
-                    return (objectData) => {
+                    return (timer) => {
                         sm.Trigger(trigger, args);
                     };
                 }
