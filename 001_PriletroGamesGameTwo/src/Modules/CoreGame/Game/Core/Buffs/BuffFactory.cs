@@ -45,10 +45,9 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.Buffs
 
             Buff newBuff = new Buff { Data = buffData };
             newBuff.Timer = TimerFactory.Instance.CreateTimer(TimerType.Game, buffData.Duration, OnBuffElapsed, true, buffData.Type);
-            existingBuff = newBuff;
-            activeBuffs.Add(buffData.Type, existingBuff);
+            activeBuffs.Add(buffData.Type, newBuff);
 
-            return existingBuff;
+            return newBuff;
         }
 
         private void OnBuffElapsed(ITimer timer)
