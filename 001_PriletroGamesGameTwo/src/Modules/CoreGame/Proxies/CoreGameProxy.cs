@@ -92,7 +92,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Proxies
             return new Shared.Data.HighscoreStatsDataModel(Context)
             {
                 BordersCrossed = GameStats.Instance.Score.CountryBordersCrossed,
-                Distance = (Int32) GameStats.Instance.Score.Distance,
+                Distance = GameStats.Instance.Score.Distance,
                 Duration = GameStats.Instance.Score.Duration
             };
         }

@@ -326,7 +326,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Sound
 
         void ApplyComboPitch(AudioSource soundSorce)
         {
-            var value = 1.0f + (int)GameStats.Instance.Score.CoinCombo.ComboCount*PitchSettings.PitchSteps;
+            var value = 1.0f + GameStats.Instance.Score.CoinCombo.ComboCount*PitchSettings.PitchSteps;
             soundSorce.pitch = Mathf.Clamp(value, 1, PitchSettings.MaxPitch);
         }
 

@@ -142,7 +142,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Ui.HudUi
 
         private void CreateSubscoreTemplate()
         {
-            SubscoreTemplate = (Text)Instantiate(SubscoreText);
+            SubscoreTemplate = Instantiate(SubscoreText);
             SubscoreTemplate.name = "SubscoreTemplate";
 
             SubscoreTemplate.rectTransform.SetParent(SubscoreText.transform.parent);
@@ -152,7 +152,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Ui.HudUi
 
         private Text CopySubscore()
         {
-            Text subscore = (Text)Instantiate(SubscoreTemplate);
+            Text subscore = Instantiate(SubscoreTemplate);
             subscore.rectTransform.SetParent(SubscoreText.transform, false);
             subscore.transform.localScale = Vector3.one;
             subscore.transform.localPosition = Vector3.zero;
