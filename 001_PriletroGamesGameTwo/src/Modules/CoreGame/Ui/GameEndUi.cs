@@ -93,7 +93,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Ui
 
         public bool IsIos()
         {
-            return DevicePlatform.GetInstance().Platform == "apple";
+            return DevicePlatform.GetInstance().Platform == DevicePlatform.Apple;
         }
 
         public override void Hide()
@@ -145,8 +145,8 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Ui
         private void ShowAmbassadors()
         {
             AmbassadorSettings.Container.Show(GameStats.Instance.Ambassador);
-            var text = UnityEngine.Random.Range(0, AmbassadorSettings.AmbassadorTexts.Length);
-            AmbassadorSettings.Container.Text.text = Localization.GetInstance().Translate(AmbassadorSettings.AmbassadorTexts[text]);
+            var textIndex = UnityEngine.Random.Range(0, AmbassadorSettings.AmbassadorTexts.Length);
+            AmbassadorSettings.Container.Text.text = Localization.GetInstance().Translate(AmbassadorSettings.AmbassadorTexts[textIndex]);
         }
 
         public void UpdateNationContribution(float nationPoints, float nationPercentage)
@@ -318,7 +318,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Ui
             AmbassadorSettings.Container.PlayAnimation(AmbassadorSettings.AnimationSpeed, AmbassadorSettings.AlphaDuration);
         }
 
-        private void OnStartAmbassadorAnimation(ITimer timer1)
+        private void OnStartAmbassadorAnimation(ITimer delayTimer)
         {
             PlayAmbassadorAnimation();
         }
