@@ -156,7 +156,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Mediators
             Ui.TriggerPauseMode();
         }
 
-        private void Ui_PauseClicked(RouteTypes obj)
+        private void Ui_PauseClicked(RouteTypes routeType)
         {
             _gameController.PauseGame();
         }
