@@ -34,7 +34,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Input.Visual
 			Trail.transform.position += diff;
 		}
 
-		public override void EndTrail (Vector2 m)
+		public override void EndTrail (Vector2 endPoint)
 		{
 			Trail.gameObject.SetActive(false);
 		}

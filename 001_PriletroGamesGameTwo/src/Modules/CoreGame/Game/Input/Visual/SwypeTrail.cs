@@ -47,7 +47,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Input.Visual
 
 		public abstract void MoveTrail (Vector3 v);
 
-		public abstract void EndTrail (Vector2 points);
+		public abstract void EndTrail (Vector2 endPoint);
 
 
 	}
