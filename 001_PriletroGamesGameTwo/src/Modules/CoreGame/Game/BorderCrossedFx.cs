@@ -95,10 +95,10 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game
         {
             var gradient = new Gradient();
             var colorKeys = new GradientColorKey[colors.Length];
-            float alphaKeyStep = 1f / colors.Length;
+            float colorKeyStep = 1f / colors.Length;
             for (int i = 0; i < colors.Length; i++)
             {
-                colorKeys[i] = new GradientColorKey(colors[i], i * alphaKeyStep);
+                colorKeys[i] = new GradientColorKey(colors[i], i * colorKeyStep);
             }
 
             gradient.SetKeys(colorKeys,
