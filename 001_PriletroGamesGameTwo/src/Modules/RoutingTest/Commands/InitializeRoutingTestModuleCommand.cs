@@ -73,7 +73,7 @@ namespace Priletro.Games.GameTwo.Modules.RoutingTest.Commands
             }
 
             // create mediator
-            var routingTestMediator = this.Context.GetMediator<RoutingTestMediator>("RoutingTestMediator", ui.GetComponent<RoutingTestUi>()).Initialize(null);
+            this.Context.GetMediator<RoutingTestMediator>("RoutingTestMediator", ui.GetComponent<RoutingTestUi>()).Initialize(null);
         }
 
         #endregion ICommand implementation

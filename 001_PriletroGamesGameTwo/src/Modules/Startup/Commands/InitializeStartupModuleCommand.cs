@@ -57,7 +57,7 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Commands
 
             StartupUi startupUi = MainComponent.GetInstance().MainCanvas.GetUi<StartupUi>(RouteTypes.Startup);
 
-            StartupMediator startupMediator = Context.GetMediator<StartupMediator>("StartupMediator", startupUi.GetComponent<StartupUi>()) as StartupMediator;
+            StartupMediator startupMediator = Context.GetMediator<StartupMediator>("StartupMediator", startupUi.GetComponent<StartupUi>());
             startupMediator.Initialize(startupProxy.ViewModel);
         }
     }

@@ -128,8 +128,7 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Commands
             // missing file throws here. The JSON must be a flat object that maps string keys to
             // string values.
             string dictionaryContent = Resources.Load<TextAsset>(resPath).text;
-            var langDict = new Localization.LanguageDictionary(new CultureInfo(languageCode), JsonConvert.DeserializeObject<Dictionary<string, string>>(dictionaryContent));
-            return langDict;
+            return new Localization.LanguageDictionary(new CultureInfo(languageCode), JsonConvert.DeserializeObject<Dictionary<string, string>>(dictionaryContent));
         }
     }
 }

@@ -72,7 +72,7 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Commands {
 		}
 
 		protected override void SubCommandExecuted(ICommand<MainContext, MainContextIdentifier, BaseComponent> command) {
-			Debug.Log("StartupModuleMacroCommand.SubCommandExecuted() command: " + ((IOaseObject)command).Name);
+			Debug.Log("StartupModuleMacroCommand.SubCommandExecuted() command: " + command.Name);
 			// Adds one per completed sub-command, so after the third step CurrentStep is 3 out of
 			// TotalSteps.
 			Context.GetProxy<StartupProxy>().ViewModel.CurrentStep++;
