@@ -5,6 +5,7 @@
  * startup. Any other failure completes through the base failure handling. With no game url from
  * the register it completes without asking.
  */
+using System.Net;
 using Priletro.Games.GameTwo.Shared;
 using Priletro.Games.GameTwo.Shared.Commands;
 using Priletro.Games.GameTwo.Shared.Proxies;
@@ -72,8 +73,8 @@ namespace Priletro.Games.GameTwo.Modules.Startup.Commands.Logon
         {
             var response = requeststate.Response;
 
-            bool notFound = (int)response.HttpStatus == 404;
-            bool preconditionFailed = (int)response.HttpStatus == 412;
+            bool notFound = response.HttpStatus == HttpStatusCode.NotFound;
+            bool preconditionFailed = response.HttpStatus == HttpStatusCode.PreconditionFailed;
             // Any other status skips this block and completes through the base Failed.
             if (notFound || preconditionFailed)
             {
