@@ -45,7 +45,7 @@ namespace Priletro.Games.GameTwo.Modules.Highscore.Mediators
 			Ui.PersonalHighscoreDataModel = Context.GetProxy<Shared.Proxies.BackendProxy>().PersonalHighscore;
 			Ui.FriendsHighscoreClicked += UiOnFriendsHighscoreClicked;
 			Ui.FriendsHighscoreDataModel = Context.GetProxy<Shared.Proxies.BackendProxy>().SocialHighscore;
-			Ui.FacebookLoginClocked += OnFacebookLoginClicked;
+			Ui.FacebookLoginClicked += OnFacebookLoginClicked;
 			Ui.NationsHighscoreDataModel = Context.GetProxy<Shared.Proxies.BackendProxy>().NationHighscore;
 			Ui.Initialize(Context);
 

@@ -38,7 +38,7 @@ namespace Priletro.Games.GameTwo.Modules.Highscore.Ui
         public event Action PersonalHighscoreClicked;
         public event Action FriendsHighscoreClicked;
         public event Action NationsHighscoreClicked;
-        public event Action FacebookLoginClocked;
+        public event Action FacebookLoginClicked;
 
         public Boolean FacebookLoggedIn => Context.GetProxy<FacebookApiProxy>().FacebookProfile.IsLoggedIn;
 
@@ -216,7 +216,7 @@ namespace Priletro.Games.GameTwo.Modules.Highscore.Ui
 
         private void OnFacebookLoginClicked()
         {
-            FacebookLoginClocked?.Invoke();
+            FacebookLoginClicked?.Invoke();
         }
 
         #endregion
