@@ -8,7 +8,7 @@ namespace Priletro.Games.GameTwo.Shared.Ui
     /// </summary>
     public class SelectableContainerUi : BaseUi
     {
-        public bool IsIntractable
+        public bool IsInteractable
         {
             set
             {

@@ -177,7 +177,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Ui
             {
                 ShareButton.interactable = IsLoggedIn && GameStats.Instance.Score.FinalScore > 0;
             }
-            TutorialContinueButton.IsIntractable = enable;
+            TutorialContinueButton.IsInteractable = enable;
         }
 
         public void SkipAnimations()
