@@ -27,10 +27,10 @@ namespace Newtonsoft.Json.Utilities
             // A null store means nothing has been cached yet.
             if (this._store == null)
                 return this.AddValue(key);
-            TValue obj;
-            if (!this._store.TryGetValue(key, out obj))
+            TValue value;
+            if (!this._store.TryGetValue(key, out value))
                 return this.AddValue(key);
-            return obj;
+            return value;
         }
 
         private TValue AddValue(TKey key)
@@ -38,13 +38,13 @@ namespace Newtonsoft.Json.Utilities
             // The creator runs outside the lock, so concurrent misses on one key can each call it.
             // The first thread to take the lock stores its value, and the others return that
             // stored value and discard their own.
-            TValue obj = this._creator(key);
+            TValue value = this._creator(key);
             lock (this._lock)
             {
                 if (this._store == null)
                 {
                     this._store = new Dictionary<TKey, TValue>();
-                    this._store[key] = obj;
+                    this._store[key] = value;
                 }
                 else
                 {
@@ -53,11 +53,11 @@ namespace Newtonsoft.Json.Utilities
                         return existing;
                     // The existing entries are copied into a new dictionary rather than added in
                     // place, because readers may be using the current one without the lock.
-                    Dictionary<TKey, TValue> newStore = new Dictionary<TKey, TValue>((IDictionary<TKey, TValue>)this._store);
-                    newStore[key] = obj;
+                    Dictionary<TKey, TValue> newStore = new Dictionary<TKey, TValue>(this._store);
+                    newStore[key] = value;
                     this._store = newStore;
                 }
-                return obj;
+                return value;
             }
         }
     }
