@@ -37,7 +37,7 @@ namespace Sandbox.Source {
 			}
 		}
 
-		private void OnTimerElapsed(ITimer timer1) {
+		private void OnTimerElapsed(ITimer timer) {
 			Debug.LogError("Timer Elapsed: " + (int)Time.realtimeSinceStartup);
 		}
 	}

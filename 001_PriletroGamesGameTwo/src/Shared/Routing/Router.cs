@@ -279,9 +279,9 @@ namespace Priletro.Games.GameTwo.Shared.Routing
         /// <summary>
         /// Lists the entries from the top of the stack down.
         /// </summary>
-        private string GetHistory(string n = "")
+        private string GetHistory(string label = "")
         {
-            string history = "History: " + n + "\n";
+            string history = "History: " + label + "\n";
             foreach (RouteTypes type in _history.ToArray())
             {
                 history += "  - " + type + "\n";
