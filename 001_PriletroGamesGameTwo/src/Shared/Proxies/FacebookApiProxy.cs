@@ -111,11 +111,11 @@ namespace Priletro.Games.GameTwo.Shared.Proxies {
         }
 
         public bool IsAndroid() {
-            return DevicePlatform.GetInstance().Platform == "google";
+            return DevicePlatform.GetInstance().Platform == DevicePlatform.Google;
         }
 
         public bool IsIos() {
-            return DevicePlatform.GetInstance().Platform == "apple";
+            return DevicePlatform.GetInstance().Platform == DevicePlatform.Apple;
         }
 
 
@@ -140,8 +140,7 @@ namespace Priletro.Games.GameTwo.Shared.Proxies {
         private string GetFbShareImageLink() {
             var validLanguage = GetValidLanguageCode();
 
-            string imageLink = $"http://game-site.example/media/fb/share_{validLanguage}.png";
-            return imageLink;
+            return $"http://game-site.example/media/fb/share_{validLanguage}.png";
         }
 
 
