@@ -28,9 +28,7 @@ namespace Assets.Source.Priletro.Games.GameTwo.Modules.CoreGame.Data
             FriendsCount = friendsCount;
             slotsPerTrack = (modulesPerTrack * SlotsPerModule);
             var spawnThese = CreateSpecials();
-            var queue = GetEquallyFilledQueue(spawnThese, slotsPerTrack);
-
-            return queue;
+            return GetEquallyFilledQueue(spawnThese, slotsPerTrack);
         }
 
         private List<GameObject> CreateSpecials()
@@ -97,9 +95,9 @@ namespace Assets.Source.Priletro.Games.GameTwo.Modules.CoreGame.Data
 
                 var special = GetRandomSpecial(objectsToSpawn);
 
-               var module = spawnQueue.Count % SlotsPerModule + 1;
+               var slotInModule = spawnQueue.Count % SlotsPerModule + 1;
 
-                if (IsMagnet(special) && module == SlotsPerModule)
+                if (IsMagnet(special) && slotInModule == SlotsPerModule)
                 {
                     var lastElement = RemoveLast(spawnQueue);
                     spawnQueue.Enqueue(special);
@@ -111,9 +109,9 @@ namespace Assets.Source.Priletro.Games.GameTwo.Modules.CoreGame.Data
                 }
             }
 
-            var countOfMagnets = spawnQueue.Count;
+            var queuedCount = spawnQueue.Count;
 
-            for (int i = 0; i < slots - countOfMagnets; i++)
+            for (int i = 0; i < slots - queuedCount; i++)
             {
                 spawnQueue.Enqueue(null);
             }
