@@ -35,8 +35,7 @@ public class HUDFPS : MonoBehaviour {
         if( timeleft <= 0.0 )
         {
             float fps = accum/frames;
-            string format = System.String.Format("{0} FPS",(int)fps);
-            label.text = format;
+            label.text = System.String.Format("{0} FPS",(int)fps);
  
             if(fps < 10)
                 label.color = Color.red;

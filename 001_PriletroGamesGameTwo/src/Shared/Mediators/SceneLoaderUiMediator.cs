@@ -56,7 +56,7 @@ namespace Priletro.Games.GameTwo.Shared.Mediators
 
         void UiAnimationFinished(string name)
         {
-            if (name == Ui.ShowUiAnimation.ToString())
+            if (name == Ui.ShowUiAnimation)
             {
                 Ui.StartCoroutine(LoadScene());
             }
