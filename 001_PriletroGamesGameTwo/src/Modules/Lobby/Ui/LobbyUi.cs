@@ -74,14 +74,14 @@ namespace Priletro.Games.GameTwo.Modules.Lobby.Ui
         public override void Show()
         {
             base.Show();
-            float worldTime = _animation[ShowUiAnimation.ToString()].length / 2;
+            float worldTime = _animation[ShowUiAnimation].length / 2;
             ShowWorld(worldTime);
         }
 
         public override void Hide()
         {
             base.Hide();
-            float worldTime = _animation[HideUiAnimation.ToString()].length / 2;
+            float worldTime = _animation[HideUiAnimation].length / 2;
             HideWorld(worldTime);
         }
 
