@@ -54,7 +54,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Utils
         /// The input is clamped to 0..oldRangeMax first, so the result stays within 0..newRangeMax.
         /// Example: 15 with 10 and 4 clamps to 10, then gives 1, then 4.
         /// </summary>
-        public static float AdeptToNewRange(float inputValue, float oldRangeMax, float newRangeMax)
+        public static float AdaptToNewRange(float inputValue, float oldRangeMax, float newRangeMax)
         {
             float retVal = Mathf.Clamp(inputValue, 0, oldRangeMax);
             retVal /= oldRangeMax;

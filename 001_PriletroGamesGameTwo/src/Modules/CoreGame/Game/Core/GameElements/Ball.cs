@@ -186,7 +186,7 @@ namespace Priletro.Games.GameTwo.Modules.CoreGame.Game.Core.GameElements
             float oldRange = 14f;
             float newRange = 0.7f;
 
-            volume = MathUtils.AdeptToNewRange(volume, oldRange, newRange);
+            volume = MathUtils.AdaptToNewRange(volume, oldRange, newRange);
             PlayAudio(OnCollisionAudio, volume);
         }
 
