@@ -57,7 +57,7 @@ namespace Priletro.Games.GameTwo.Modules.Lobby.Mediators
 
         public override bool On(RouteEventArgs routeEvent)
         {
-            bool skip = base.On(routeEvent);
+            bool wasVisited = base.On(routeEvent);
 
             if (false == OfflineOverlayShown && true == Context.GetProxy<BackendProxy>().IsOffline)
             {
@@ -76,15 +76,15 @@ namespace Priletro.Games.GameTwo.Modules.Lobby.Mediators
 
             MainComponent.GetInstance().HardBackButtonClicked += OnHardBackButtonClicked;
 
-            return skip;
+            return wasVisited;
         }
 
         public override bool Off(RouteEventArgs routeEvent)
         {
-            bool skip = base.Off(routeEvent);
+            bool cleanupNeeded = base.Off(routeEvent);
             MainComponent.GetInstance().HardBackButtonClicked -= OnHardBackButtonClicked;
 
-            return skip;
+            return cleanupNeeded;
         }
 
         private void OnHardBackButtonClicked()
